@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class PlayerColor : MonoBehaviour
+{
+    public static Color orange = new Color(1, 0.5F, 0);
+    private static Color rosa = new Color(1, (float) 0.26, (float) 0.99);
+    private static Color lightGreen = Color.green;
+    private static Color lightBlue = new Color((float) 0.16, (float) 0.42, 1);
+
+    [SerializeField] private SpriteRenderer playerSprite;
+
+    public Sprite[] playerSprites;
+    public static Color color;
+
+    /// <summary>
+    /// Order must match playerSprites index for index.
+    /// </summary>
+    public Color[] colors =
+        {orange, lightGreen, rosa, lightBlue};
+
+    public void SetRandomColor()
+    {
+        // Rounding gives the end indices half the weight: with four colours, 0 and 3 each come up
+        // about 1/6, 1 and 2 about 1/3.
+        var num = (int) Mathf.Round(Random.value * (colors.Length - 1));
+        color = colors[num];
+        playerSprite.sprite = playerSprites[num];
+
+        if (!Special.s.isSpecial)
+            GetComponent<SpriteRenderer>().color = color;
+    }
+
+    public void Start()
+    {
+        SetRandomColor();
+    }
+}
