@@ -4,7 +4,6 @@ using System;
 #region Unity
 using UnityEngine;
 using SimpleJSON;
-using Advertisements;
 #endregion
 
 /// <summary>

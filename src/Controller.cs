@@ -330,12 +330,11 @@ public class Controller : MonoBehaviour {
 	private void UpdateScore() {
 		// Update the score if the player is moving (not dead yet)
 		if (pc.IsMooving()) {
-			float x2SCoreFactor = collectibleUIController.scoreX2.ItemActive() ? 2 : 1;
 			float lastScore = score;
 			// The added score is the distance moved since the last update times the score factor,
-			// doubled while score x2 is active. For example, at factor 1 without x2, moving 0.5
+			// which doubles while score x2 is active. For example, at factor 1 without x2, moving 0.5
 			// adds 0.5.
-			score += x2SCoreFactor * ((distance - lastScoreDistance) * GetScoreFactor());
+			score += (distance - lastScoreDistance) * GetScoreFactor();
 			// Reports the change in the rounded totals, so the reported steps always add up to the
 			// rounded score. For example, going from 1.4 to 1.6 reports 1.
 			int iscore = Mathf.RoundToInt(score) - Mathf.RoundToInt(lastScore);

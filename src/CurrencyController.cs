@@ -15,7 +15,7 @@ public class CurrencyController {
 	public CurrencyController() {
 
 		// Every enum value gets an item before Load, so FromJson can index each type.
-		DebitableItem.DebitalbeItemType[] allTypes = EnumUtils.GetEnumValues<DebitableItem.DebitalbeItemType>();
+		DebitableItem.DebitalbeItemType[] allTypes = TrackingEngine.GetEnumValues<DebitableItem.DebitalbeItemType>();
 		for (int i = 0; i < allTypes.Length; i++) {
 			currencies.Add(allTypes[i], new DebitableItem(allTypes[i]));
 		}
@@ -23,7 +23,7 @@ public class CurrencyController {
 	}
 
 	public void Reset() {
-		DebitableItem.DebitalbeItemType[] allTypes = EnumUtils.GetEnumValues<DebitableItem.DebitalbeItemType>();
+		DebitableItem.DebitalbeItemType[] allTypes = TrackingEngine.GetEnumValues<DebitableItem.DebitalbeItemType>();
 		for (int i = 0; i < allTypes.Length; i++) {
 			// Resets balances in memory only. Nothing is saved here.
 			currencies[allTypes[i]] = new DebitableItem(allTypes[i]);
@@ -58,7 +58,7 @@ public class CurrencyController {
 	private string ToJson() {
 		StringBuilder sb = new StringBuilder();
 		sb.Append("{");
-		DebitableItem.DebitalbeItemType[] allTypes = EnumUtils.GetEnumValues<DebitableItem.DebitalbeItemType>();
+		DebitableItem.DebitalbeItemType[] allTypes = TrackingEngine.GetEnumValues<DebitableItem.DebitalbeItemType>();
 		for (int i = 0; i < allTypes.Length; i++) {
 			// Balances are written as quoted strings, e.g. {"COINS":"100","GEMS":"15"}.
 			sb.Append("\"").Append(allTypes[i].ToString()).Append("\":\"").Append(currencies[allTypes[i]].Balance).Append("\"");
@@ -84,7 +84,7 @@ public class CurrencyController {
 
 	private void FromJson(string json) {
 		var jsonObj = SimpleJSON.JSON.Parse(json);
-		DebitableItem.DebitalbeItemType[] allTypes = EnumUtils.GetEnumValues<DebitableItem.DebitalbeItemType>();
+		DebitableItem.DebitalbeItemType[] allTypes = TrackingEngine.GetEnumValues<DebitableItem.DebitalbeItemType>();
 		for (int i = 0; i < allTypes.Length; i++) {
 			currencies[allTypes[i]].Init(jsonObj[allTypes[i].ToString()]);
 		}
