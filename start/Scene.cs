@@ -296,7 +296,7 @@ public static class Scene {
 	}
 
 	/// <summary>
-	/// A closed rectangle 0.2 wide and 4 high with one monster and four clue dots, 2.1 apart.
+	/// A closed rectangle 0.2 wide and 4 high with one monster; the editor's rebuild lays its clue dots.
 	/// </summary>
 	static void MonsterPath(Transform tile) {
 		MonsterPath path = Make("MonsterPath", tile, typeof(MonsterPath)).GetComponent<MonsterPath>();
@@ -310,18 +310,10 @@ public static class Scene {
 			pcs[i].transform.localPosition = at[i];
 		}
 		Set(path, "corners", pcs);
-		Vector3[] waypoints = { at[0], at[1], at[2], at[3], at[0] };
 		MovingObject monster = ObstacleSprite("Monster", monsters, 32, 32, typeof(MovingObject)).GetComponent<MovingObject>();
 		monster.transform.localPosition = at[0];
 		monster.nextPoint = 1;
-		Vector3[] dotAt = { at[0], new Vector3(0.55f, 2.4f, 0f), at[2], new Vector3(0.35f, 2.6f, 0f) };
-		for (int i = 0; i < dotAt.Length; i++) {
-			GameObject dot = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ClueDot"));
-			dot.name = "ClueDot";
-			dot.transform.SetParent(dots, false);
-			dot.transform.localPosition = dotAt[i];
-			dot.GetComponent<MovingObject>().SetWayPoints(waypoints, true, i + 1);
-		}
+		path.InitFromEditor();
 	}
 
 	static GameObject ObstacleSprite(string name, Transform parent, int w, int h, params Type[] comps) {
