@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class ExitDialogHouseAdsController : MonoBehaviour {
 
 	public DravodexAnalytics analytics;
-	private AudioController audioController;
+	public ExitDialogController exitDialogController;
 
 	public GenericDialogGUI gdgui;
 	public HouseAdsController hac;
@@ -27,25 +27,13 @@ public class ExitDialogHouseAdsController : MonoBehaviour {
 		gdgui.ShowDialog ();
 	}
 
-	private AudioController GetAudioController() {
-		if(null==audioController)
-			audioController = GameObject.FindGameObjectWithTag ("GameController").GetComponent<AudioController>();
-		return audioController;
-	}
-
 	public void DownloadButtonPressed(){
-		GetAudioController().PlayButtonPressed();
+		AudioController.ac.PlayButtonPressed();
 		analytics.LogEvent ("HouseAds", "DownloadExit", hac.HouseAd.BundleId, 0);
 		Application.OpenURL (hac.HouseAd.StoreURLExit);
 	}
 
-	/// <summary>
-	/// Same steps as ExitDialogController.ExitButtonPressed.
-	/// </summary>
 	public void ExitButtonPressed(){
-		analytics.LogExit ();
-		GetAudioController().PlayButtonPressed();
-		analytics.Dispose ();
-		Application.Quit();
+		exitDialogController.ExitButtonPressed ();
 	}
 }

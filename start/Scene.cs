@@ -407,6 +407,7 @@ public static class Scene {
 		ResText("HouseAdExitText", dialog.transform, "ExitWindowText");
 		houseAdExit.gdgui = gdgui;
 		houseAdExit.analytics = analytics;
+		houseAdExit.exitDialogController = exit;
 		houseAdExit.hac = pc.hac;
 		houseAdExit.icon = Make("HouseAdExitIcon", dialog.transform, typeof(Image)).GetComponent<Image>();
 		houseAdExit.downloadButtonText = TextChild("HouseAdDownloadText", ButtonChild("HouseAdDownloadButton", dialog.transform, houseAdExit.DownloadButtonPressed).transform);
