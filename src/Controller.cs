@@ -847,9 +847,11 @@ public class Controller : MonoBehaviour {
 		if (isDemoMode) {
 			return 400.0f;
 		}
-		// Factors 1 to 3 give 100, 200 and 300. Any other factor, including 0 or negative, scales
-		// 300 by 20% per step from 1: factor 4 gives 480, factor 0 gives 240.
-		switch (GetScoreFactor ()) {
+		// The level's factor, not doubled by score x2. Factors 1 to 3 give 100, 200 and 300. Any
+		// other factor, including 0 or negative, scales 300 by 20% per step from 1: factor 4 gives
+		// 480, factor 0 gives 240.
+		int levelFactor = gameStats.Level - 4 + 1;
+		switch (levelFactor) {
 		case 1:
 			return 100.0f;
 		case 2:
@@ -857,7 +859,7 @@ public class Controller : MonoBehaviour {
 		case 3:
 			return 3 * 100.0f;
 		default:
-			return 3 * 100.0f * (1.0f + (GetScoreFactor () - 1.0f) * 0.2f); // 20% increase per factor step
+			return 3 * 100.0f * (1.0f + (levelFactor - 1.0f) * 0.2f); // 20% increase per factor step
 		}
 	}
 

@@ -48,7 +48,6 @@ public class DravodexAnalytics : MonoBehaviour {
 
 	public void LogExit() {
 		LogEvent ("Exit Dialog", "Exit", "Exit the Game", 0);
-		googleAnalytics.LogEvent ("Exit Dialog", "Exit", "Exit the Game", 0);
 	}
 
 	public void Dispose() {

@@ -71,8 +71,8 @@ public static class Program {
 
 	/// <summary>
 	/// The player's line comes first: where the piece is, its state (with the red border flash),
-	/// the balances and the camera (it shakes on a crash); then the tiles of the line, then the
-	/// engine's screen dump.
+	/// the balances and the camera (it shakes on a crash); then the background and the piece's
+	/// effects, the tiles of the line, then the engine's screen dump.
 	/// </summary>
 	static void Show() {
 		PlayerController p = PlayerController.p;
@@ -89,8 +89,28 @@ public static class Program {
 		Vector3 cam = Camera.main.transform.position;
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "player: world ({0:0.00}, {1:0.00}) screen ({2:0}, {3:0}) {4}; gems {5}, coins {6}; camera ({7:0.00}, {8:0.00})",
 			wp.x, wp.y, sp.x, sp.y, state, store.GetGems(), store.GetCoins(), cam.x, cam.y));
+		ShowEffects(p);
 		ShowTiles();
 		Console.Write(EngineHost.Show());
+	}
+
+	/// <summary>
+	/// The background items' positions and the background colour; the aura (shown or not, its
+	/// scale and colour), the trail's speed and the lines' speed.
+	/// </summary>
+	static void ShowEffects(PlayerController p) {
+		List<string> items = new List<string>();
+		foreach (Transform t in Scene.backgroundItems) {
+			items.Add(string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00})", t.position.x, t.position.y));
+		}
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "background: items {0}, colour {1}; aura {2} scale {3:0.00} colour {4}; trail speed {5:0.00}; lines speed {6:0.00}",
+			string.Join(" ", items), Rgba(p.bgObject.GetComponent<SpriteRenderer>().color), p.aura.activeSelf ? "shown" : "hidden",
+			p.aura.transform.localScale.x, Rgba(p.aura.GetComponent<SpriteRenderer>().color), p.trail.GetComponent<ParticleSystem>().startSpeed,
+			Controller.c.GetComponent<LinesControl>().Speed));
+	}
+
+	static string Rgba(Color c) {
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", c.r, c.g, c.b, c.a);
 	}
 
 	/// <summary>

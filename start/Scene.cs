@@ -30,6 +30,7 @@ public static class Scene {
 	static CollectibleUIController cui;
 	static DravodexAds dravodexAds;
 	internal static GameObject borderFlash;
+	internal static Transform[] backgroundItems = new Transform[3];
 
 	public static void Build() {
 		GameObject cam = Make("MainCamera", null, typeof(Camera), typeof(CameraShaker));
@@ -54,8 +55,9 @@ public static class Scene {
 		pc = player.GetComponent<PlayerController>();
 		pc.deadImage = SpriteObj("DeadImage", player.transform, Spr("dead", 64, 64));
 		pc.trail = Make("Trail", player.transform, typeof(ParticleSystem), typeof(TrailController));
-		pc.aura = SpriteObj("Aura", player.transform, Spr("aura", 64, 64), typeof(PlayerAuraController));
+		// The piece's colour is set in PlayerColor.Start, which the aura's Start reads, so it comes first.
 		pc.playerTextureObject = SpriteObj("PlayerTexture", player.transform, Spr("player", 64, 64), typeof(PlayerColor));
+		pc.aura = SpriteObj("Aura", player.transform, Spr("aura", 64, 64), typeof(PlayerAuraController));
 		PlayerColor color = pc.playerTextureObject.GetComponent<PlayerColor>();
 		Set(color, "playerSprite", pc.playerTextureObject.GetComponent<SpriteRenderer>());
 		color.playerSprites = new Sprite[] { Spr("player_orange", 64, 64), Spr("player_green", 64, 64), Spr("player_rosa", 64, 64), Spr("player_blue", 64, 64) };
@@ -188,7 +190,7 @@ public static class Scene {
 		dravodexAds.hac = pc.hac;
 		pc.bgObject = SpriteObj("Background", null, Spr("background", 64, 64), typeof(ColorChanger));
 		for (int i = 1; i <= 3; i++) {
-			SpriteObj("BackgroundItem" + i, null, Spr("background_item", 32, 32), typeof(BackgroundItemControl));
+			backgroundItems[i - 1] = SpriteObj("BackgroundItem" + i, null, Spr("background_item", 32, 32), typeof(BackgroundItemControl)).transform;
 		}
 	}
 

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace AppTrackerUnitySDK
 {
 	/// <summary>
-	/// Caching a placement makes it ready at once; showing it uses it up.
+	/// Caching a placement makes it ready at once (not offline); showing it uses it up.
 	/// </summary>
 	public static class AppTrackerAndroid
 	{
@@ -17,6 +17,10 @@ namespace AppTrackerUnitySDK
 		}
 
 		public static void loadModuleToCache(string placement) {
+			if (Application.Offline) {
+				Debug.Log("AppTracker: " + placement + " failed: no network");
+				return;
+			}
 			Debug.Log("AppTracker: " + placement + " cached");
 			ready.Add(placement);
 		}
@@ -37,7 +41,7 @@ namespace AppTrackerUnitySDK
 }
 
 /// <summary>
-/// A cached placement reports so on the next frame; a shown one loads on the next frame, then its
+/// A cached placement reports so (or, offline, its failure) on the next frame; a shown one loads on the next frame, then its
 /// media finishes (fully watched) and it closes a second later.
 /// </summary>
 public static class AppTrackerAndroid
@@ -45,9 +49,7 @@ public static class AppTrackerAndroid
 	public static event Action<string> onModuleCachedEvent;
 	public static event Action<string> onModuleLoadedEvent;
 	public static event Action<string> onModuleClosedEvent;
-#pragma warning disable 67
 	public static event Action<string, string, bool> onModuleFailedEvent;
-#pragma warning restore 67
 	public static event Action<bool> onMediaFinishedEvent;
 
 	public static void startSession(string appKey) {
@@ -56,7 +58,13 @@ public static class AppTrackerAndroid
 
 	public static void loadModuleToCache(string placement) {
 		Debug.Log("AppTracker: cache " + placement);
-		EngineHost.Later(1, () => Raise(onModuleCachedEvent, placement));
+		EngineHost.Later(1, () => {
+			if (!Application.Offline) {
+				Raise(onModuleCachedEvent, placement);
+			} else if (onModuleFailedEvent != null) {
+				onModuleFailedEvent(placement, "no network", true);
+			}
+		});
 	}
 
 	public static void loadModule(string placement) {

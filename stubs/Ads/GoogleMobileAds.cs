@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads SDK: banner and interstitials that print; a shown interstitial closes on the next frame.
+// Stand-in for the Google Mobile Ads SDK: banner and interstitials that print; a shown interstitial closes on the next frame; offline nothing loads.
 using System;
 using UnityEngine;
 
@@ -29,6 +29,7 @@ namespace GoogleMobileAds.Api
 	{
 		private readonly string adUnitId;
 		private readonly AdPosition position;
+		private bool isLoaded;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) {
 			this.adUnitId = adUnitId;
@@ -36,11 +37,12 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void LoadAd(AdRequest request) {
-			Debug.Log("AdMob: banner " + adUnitId + " loaded and shown at " + position);
+			isLoaded = !Application.Offline;
+			Debug.Log("AdMob: banner " + adUnitId + (isLoaded ? " loaded and shown at " + position : " failed to load: no network"));
 		}
 
 		public void Show() {
-			Debug.Log("AdMob: banner " + adUnitId + " shown");
+			Debug.Log("AdMob: banner " + adUnitId + (isLoaded ? " shown" : " has no ad to show"));
 		}
 
 		public void Hide() {
@@ -61,8 +63,8 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void LoadAd(AdRequest request) {
-			Debug.Log("AdMob: interstitial " + adUnitId + " loaded");
-			isLoaded = true;
+			isLoaded = !Application.Offline;
+			Debug.Log("AdMob: interstitial " + adUnitId + (isLoaded ? " loaded" : " failed to load: no network"));
 		}
 
 		public bool IsLoaded() {

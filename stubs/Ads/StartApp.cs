@@ -1,4 +1,4 @@
-// Stand-in for the StartApp ads SDK: banner and interstitial calls print; a requested ad arrives on a later frame.
+// Stand-in for the StartApp ads SDK: banner and interstitial calls print; a requested ad arrives on a later frame, or fails offline.
 using UnityEngine;
 
 namespace StartApp
@@ -23,7 +23,7 @@ namespace StartApp
 		}
 
 		public static void addBanner(BannerType bannerType, BannerPosition position) {
-			Debug.Log("StartApp: banner " + bannerType + " shown at " + position);
+			Debug.Log("StartApp: banner " + bannerType + (Application.Offline ? " failed to load: no network" : " shown at " + position));
 		}
 
 		public static void removeBanner(BannerPosition position) {
@@ -36,7 +36,7 @@ namespace StartApp
 
 		public static void loadAd(AdEventListener listener) {
 			Debug.Log("StartApp: load ad");
-			EngineHost.Later(1, listener.onReceiveAd);
+			EngineHost.Later(1, Application.Offline ? listener.onFailedToReceiveAd : listener.onReceiveAd);
 		}
 
 		public static void showAd() {

@@ -1,4 +1,5 @@
-// Stand-in for the Tapjoy SDK: connected from the start; placement content is ready on the frame after a request and a shown video ends a second later.
+// Stand-in for the Tapjoy SDK: connected from the start unless offline; placement content is ready on the frame after a request and a shown video ends a second
+// later, closed before the end under STANDIN_VIDEO_CLOSED=1.
 using System;
 using UnityEngine;
 
@@ -15,7 +16,7 @@ namespace TapjoyUnity
 		public static event Action OnVideoComplete;
 
 		public static bool IsConnected {
-			get { return true; }
+			get { return !Application.Offline; }
 		}
 
 		public static void SetUserLevel(int userLevel) {
@@ -41,11 +42,6 @@ namespace TapjoyUnity
 
 	public class TJPlacement
 	{
-		/// <summary>
-		/// Set by a test: the next view is dismissed before its video completes.
-		/// </summary>
-		public static bool NextViewUnwatched;
-
 		public static event Action<TJPlacement> OnRequestSuccess;
 #pragma warning disable 67
 		public static event Action<TJPlacement, string> OnRequestFailure;
@@ -87,8 +83,7 @@ namespace TapjoyUnity
 				return;
 			}
 			isContentReady = false;
-			bool completed = !NextViewUnwatched;
-			NextViewUnwatched = false;
+			bool completed = Environment.GetEnvironmentVariable("STANDIN_VIDEO_CLOSED") != "1";
 			Debug.Log("Tapjoy: playing video " + name);
 			Raise(OnContentShow);
 			Tapjoy.VideoStarted();

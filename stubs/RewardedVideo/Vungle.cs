@@ -1,4 +1,5 @@
-// Stand-in for the Vungle rewarded video SDK: an ad is playable on the frame after init and after each view; a view ends a second after playAd.
+// Stand-in for the Vungle rewarded video SDK: an ad is playable on the frame after init (none offline) and after each view; a view ends a second after playAd,
+// closed before the end under STANDIN_VIDEO_CLOSED=1.
 using System;
 using UnityEngine;
 
@@ -9,16 +10,14 @@ public class AdFinishedEventArgs
 
 public static class Vungle
 {
-	/// <summary>
-	/// Set by a test: the next view ends before the video is complete.
-	/// </summary>
-	public static bool NextViewUnwatched;
-
 	public static event Action<string, bool> adPlayableEvent;
 	public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent;
 
 	public static void init(string appId, string[] placements) {
 		Debug.Log("Vungle: init " + appId);
+		if (Application.Offline) {
+			return;
+		}
 		EngineHost.Later(1, () => {
 			foreach (string placement in placements) {
 				Playable(placement);
@@ -27,8 +26,7 @@ public static class Vungle
 	}
 
 	public static void playAd(string placement) {
-		bool completed = !NextViewUnwatched;
-		NextViewUnwatched = false;
+		bool completed = Environment.GetEnvironmentVariable("STANDIN_VIDEO_CLOSED") != "1";
 		Debug.Log("Vungle: playing video ad " + placement);
 		EngineHost.After(1f, () => {
 			Debug.Log("Vungle: video ad " + placement + (completed ? " watched to the end" : " closed before the end"));

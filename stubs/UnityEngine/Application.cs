@@ -17,10 +17,12 @@ namespace UnityEngine
 		}
 
 		public static NetworkReachability internetReachability {
-			get {
-				return Environment.GetEnvironmentVariable("STANDIN_OFFLINE") == "1"
-					? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-			}
+			get { return Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+		}
+
+		/// <summary>STANDIN_OFFLINE=1: the device has no network, so web requests and ad loads fail.</summary>
+		internal static bool Offline {
+			get { return Environment.GetEnvironmentVariable("STANDIN_OFFLINE") == "1"; }
 		}
 
 		public static void OpenURL(string url)

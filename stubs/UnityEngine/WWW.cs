@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW, answered from the STANDIN_WWW_ROOT folder or by a real HTTP GET.
+// Stand-in for the Unity engine: WWW, answered from the STANDIN_WWW_ROOT folder or by a real HTTP GET; offline it fails.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -16,6 +16,12 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			string root = Environment.GetEnvironmentVariable("STANDIN_WWW_ROOT");
+			if (Application.Offline)
+			{
+				failure = "Unable to resolve host: no network";
+				finished = true;
+				return;
+			}
 			if (!string.IsNullOrEmpty(root))
 			{
 				string file = Path.Combine(root, Path.GetFileName(new Uri(url).AbsolutePath));

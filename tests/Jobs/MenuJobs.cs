@@ -97,7 +97,7 @@ public class MenuJobs : JobTest {
 		Assert.Contains("Text ExitTitle: Exit game?", s[0]);
 		Assert.DoesNotContain("ExitTitle", s[1]);
 		Assert.Equal(2, s.Count);
-		Assert.Contains("Exit Dialog | Exit", output);
+		Assert.Equal(1, Count(output, "Exit Dialog | Exit"));
 		output = Run(Accept + "key Escape; wait 0.1; show; click HouseAdDownloadButton; click HouseAdExitButton; show");
 		s = Shows(output);
 		Assert.Contains("Text HouseAdExitTitle", s[0]);

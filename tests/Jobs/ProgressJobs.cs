@@ -8,7 +8,7 @@ using static Jobs.StartProgram;
 
 namespace Jobs;
 
-/// <summary>Jobs 8, 9 and 23 to 25: what a run leaves behind, the debug keys and the moving tiles.</summary>
+/// <summary>Jobs 8, 9 and 23 to 25: what a run leaves behind, the debug keys, the moving tiles and the background.</summary>
 public class ProgressJobs : JobTest {
 	const string DailyChallenge = "press 249 96; ", Missions = "press 403 96; ";
 
@@ -104,7 +104,7 @@ public class ProgressJobs : JobTest {
 	}
 
 	[Fact]
-	public void Job25_MovingObstaclesMove() {
+	public void Job25_MovingObstaclesBackgroundAndThePiecesEffectsMove() {
 		// Level 14 deals every kind of moving tile; seed 1 shows all six within 41 s. The hammers cycle in six frames, the shows come three frames off.
 		List<string> s = Shows(Run(Accept + Times(10, "key +") + "press 540 576; " + Times(20, "wait 2.05; show")));
 		Dictionary<string, HashSet<string>> seen = new Dictionary<string, HashSet<string>>();
@@ -122,5 +122,18 @@ public class ProgressJobs : JobTest {
 		}
 		Assert.Contains(seen["PendulumBob"], st => st.Contains("turned"));
 		Assert.Contains(seen["Beater"], st => st.Contains("scaled"));
+		s = Shows(Run(Accept + "wait 0.5; show; wait 0.25; show; press 540 576; wait 4; show; wait 2; show"));
+		Regex effects = new Regex(@"background: items (.*), colour (.*); aura (\w+) scale (\S+) colour \((.*), \S+\); trail speed (\S+); lines speed (\S+)");
+		GroupCollection paused = effects.Match(s[0]).Groups, run = effects.Match(s[2]).Groups;
+		// Paused, the aura pulses in the piece's colour, the trail stands and the lines run at their base speed.
+		Assert.Equal("shown", paused[3].Value);
+		Assert.NotEqual(paused[4].Value, effects.Match(s[1]).Groups[4].Value);
+		Assert.Contains(paused[5].Value, new[] { "1.00, 0.50, 0.00", "0.00, 1.00, 0.00", "1.00, 0.26, 0.99", "0.16, 0.42, 1.00" });
+		Assert.Equal(new[] { "0.00", "20.00" }, new[] { paused[6].Value, paused[7].Value });
+		// Running, the aura hides, the trail and the lines speed up, the background items scroll and its colour cycles.
+		Assert.Equal("hidden", run[3].Value);
+		Assert.True(2f < float.Parse(run[6].Value, CultureInfo.InvariantCulture) && 20f < float.Parse(run[7].Value, CultureInfo.InvariantCulture), run[0].Value);
+		Assert.NotEqual(run[1].Value, effects.Match(s[3]).Groups[1].Value);
+		Assert.NotEqual(paused[2].Value, run[2].Value);
 	}
 }

@@ -95,6 +95,9 @@ public class RunJobs {
 		Assert.DoesNotContain("Button WatchVideoButton", s[1]);
 		Assert.Contains("paused; gems 14,", s[2]);
 		Assert.Contains("Text WingsBarLabel", s[2]);
+		// A continue video closed before its end ends the run.
+		s = Shows(Run(Accept + "press 540 576; wait 16; move 800 576; wait 2.1; click WatchVideoButton; wait 1.5; show", 1, null, "STANDIN_VIDEO_CLOSED=1"));
+		Assert.Contains("Text GameOverScore", s[0]);
 	}
 
 	[Fact]

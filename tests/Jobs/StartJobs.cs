@@ -70,17 +70,24 @@ public class StartJobs : JobTest {
 		Assert.Contains("Text HouseAdDescription: ", s[0]);
 		Assert.Contains("utm_medium%3Dinterstitial", output);
 		Assert.DoesNotContain("HouseAd", s[1]);
+		// Without network the balancer file never arrives and no ad loads.
+		output = Run("wait 0.1; wait 0.2; click CookieAcceptButton; press 540 576; wait 1; release; wait 0.5; quit", 1, null, "STANDIN_OFFLINE=1");
+		Assert.DoesNotContain("lbentryprob", output);
+		Assert.DoesNotContain("loaded", output);
+		Assert.Equal(2, Count(output, "failed to load: no network"));
 	}
 
 	[Fact]
-	public void Job20_RewardedVideoProviderByWeightPlaysToTheEnd() {
+	public void Job20_RewardedVideoProviderByWeightPlaysToTheEndOrIsClosed() {
 		// A first start stores the remote weights (0.5 each); on the next, seed 1 draws Vungle and seed 3 Tapjoy.
 		foreach ((int seed, string provider) in new[] { (1, "Vungle: video ad "), (3, "Tapjoy: video ") }) {
-			string data = NewData();
-			Run(Accept + "quit", data: data);
-			string output = Run("wait 1; press 965 653; wait 1.5; show", seed, data);
-			Assert.Matches(provider + ".* watched to the end", output);
-			Assert.Contains("paused; gems 2,", Shows(output)[0]);
+			foreach (bool closed in new[] { false, true }) {
+				string data = NewData();
+				Run(Accept + "quit", data: data);
+				string output = Run("wait 1; press 965 653; wait 1.5; show", seed, data, "STANDIN_VIDEO_CLOSED=" + (closed ? "1" : "0"));
+				Assert.Matches(provider + ".* " + (closed ? "closed before" : "watched to") + " the end", output);
+				Assert.Contains(closed ? "paused; gems 0, coins 0;" : "paused; gems 2,", Shows(output)[0]);
+			}
 		}
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using DT = DebitableItem.DebitalbeItemType;
@@ -177,6 +178,17 @@ public class CurrencyAndCollectiblesTests {
 		Assert.Null(ntc.TileAt(-1));
 		Assert.Null(ntc.TileAt(ntc.MaxTiles()));
 		Assert.Equal("TILE_35", ntc.TileAt(ntc.MaxTiles() - 1));
+	}
+
+	[Fact]
+	public void ScoreX2DoesNotMoveTheLevelTarget() {
+		World.Scene();
+		Controller.c.GetGameStats().Level = 5;
+		typeof(Controller).GetField("distance", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Controller.c, 100f);
+		float without = Controller.c.GetCurrentProgress();
+		Controller.c.collectibleUIController.ActivateScore();
+		Assert.Equal(4, Controller.c.GetScoreFactor());
+		Assert.Equal(new[] { 0.5f, 0.5f }, new[] { without, Controller.c.GetCurrentProgress() });
 	}
 
 	[Fact]
