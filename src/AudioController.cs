@@ -42,13 +42,6 @@ public class AudioController : MonoBehaviour {
 		musicSource.Play();
 	}
 
-	/// <summary>
-	/// Taken from the Controller, whose GetGameStats call fixed the demo flag.
-	/// </summary>
-	private GameStats GetGameStats() {
-		return Controller.c.GetGameStats();
-	}
-
 	private void ApplyMusic() {
 		musicSource.mute = isMusicMuted || !IsMusicOn();
 	}
@@ -60,22 +53,22 @@ public class AudioController : MonoBehaviour {
 	}
 
 	public bool IsMusicOn() {
-		return GetGameStats().IsMusicOn;
+		return Controller.c.GetGameStats().IsMusicOn;
 	}
 
 	public bool IsSoundOn() {
-		return GetGameStats().IsSoundOn;
+		return Controller.c.GetGameStats().IsSoundOn;
 	}
 
 	public void TurnMusicOn(bool on) {
-		GetGameStats().IsMusicOn = on;
-		GetGameStats().SaveMusicOn();
+		Controller.c.GetGameStats().IsMusicOn = on;
+		Controller.c.GetGameStats().SaveMusicOn();
 		ApplyMusic();
 	}
 
 	public void TurnSoundOn(bool on) {
-		GetGameStats().IsSoundOn = on;
-		GetGameStats().SaveSoundOn();
+		Controller.c.GetGameStats().IsSoundOn = on;
+		Controller.c.GetGameStats().SaveSoundOn();
 	}
 
 	/// <summary>

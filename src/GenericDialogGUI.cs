@@ -2,40 +2,28 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A dialog with a title. Its active state is its visibility, kept in step with the player's
-/// dialog-visible flag.
+/// A dialog with a title, shown and hidden under the names its callers use.
 /// </summary>
-public class GenericDialogGUI : MonoBehaviour {
+public class GenericDialogGUI : DialogController {
 
 	[SerializeField]
 	private Text title;
 
 	public string TitleText {
-		get {
-			return title.text;
-		}
 		set {
 			title.text = value;
 		}
 	}
 
-	public void Update() {
-		if (Input.GetKeyDown(KeyCode.Escape)) {
-			HideDialog();
-		}
-	}
-
 	public void ShowDialog() {
-		gameObject.SetActive(true);
-		PlayerController.p.IsDialogVisible = true;
+		Show();
 	}
 
 	public void HideDialog() {
-		gameObject.SetActive(false);
-		PlayerController.p.IsDialogVisible = false;
+		Hide();
 	}
 
 	public bool IsDialogVisible() {
-		return gameObject.activeSelf;
+		return IsVisible();
 	}
 }

@@ -362,7 +362,7 @@ public static class Scene {
 		foreach (string key in new string[] { "Copyright", "MusicBy", "PrivacyPolicy" }) {
 			ResText("Info" + key, info.transform, key);
 		}
-		ResText("InfoCloseText", ButtonChild("InfoCloseButton", info.transform, info.HideInfoDialog).transform, "Close");
+		ResText("InfoCloseText", ButtonChild("InfoCloseButton", info.transform, info.Hide).transform, "Close");
 		pauseMenu.idc = info;
 	}
 

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace LocRetNot.ThirdParty
 {
 	/// <summary>
-	/// One line per notification: id, due time in UTC ticks, title and message, separated by tabs.
+	/// One line per notification: id and due time in UTC ticks, separated by a tab.
 	/// </summary>
 	public static class LocalNotification
 	{
@@ -15,7 +15,7 @@ namespace LocRetNot.ThirdParty
 			Debug.Log("LocalNotification: " + id + " in " + delay + " ms: " + title + " | " + message);
 			List<string[]> list = Read();
 			list.RemoveAll(n => n[0] == id.ToString());
-			list.Add(new string[] { id.ToString(), DateTime.UtcNow.AddMilliseconds(delay).Ticks.ToString(), OneLine(title), OneLine(message) });
+			list.Add(new string[] { id.ToString(), DateTime.UtcNow.AddMilliseconds(delay).Ticks.ToString() });
 			Write(list);
 		}
 
@@ -43,10 +43,6 @@ namespace LocRetNot.ThirdParty
 			return long.Parse(n[1]) <= DateTime.UtcNow.Ticks;
 		}
 
-		private static string OneLine(string s) {
-			return s.Replace('\t', ' ').Replace('\n', ' ').Replace('\r', ' ');
-		}
-
 		private static List<string[]> Read() {
 			List<string[]> list = new List<string[]>();
 			if (File.Exists(FileName)) {
@@ -60,7 +56,6 @@ namespace LocRetNot.ThirdParty
 		}
 
 		private static void Write(List<string[]> list) {
-			Directory.CreateDirectory(Application.persistentDataPath);
 			List<string> lines = new List<string>();
 			foreach (string[] n in list) {
 				lines.Add(string.Join("\t", n));

@@ -7,7 +7,7 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		readonly string className;
-		readonly string language;
+		readonly CultureInfo locale;
 
 		public AndroidJavaObject(string className, params object[] args)
 		{
@@ -16,10 +16,10 @@ namespace UnityEngine
 				Print("new " + this.className, args);
 		}
 
-		AndroidJavaObject(string className, string language)
+		AndroidJavaObject(string className, CultureInfo locale)
 		{
 			this.className = className;
-			this.language = language;
+			this.locale = locale;
 		}
 
 		bool IsLocale {
@@ -33,8 +33,8 @@ namespace UnityEngine
 
 		public T Call<T>(string method, params object[] args)
 		{
-			if (IsLocale && language != null && method == "getDisplayLanguage" && typeof(T) == typeof(string))
-				return (T)(object)EnglishName(language);
+			if (locale != null && method == "getDisplayLanguage" && typeof(T) == typeof(string))
+				return (T)(object)(locale.IsNeutralCulture ? locale : locale.Parent).EnglishName;
 			Print(className + "." + method, args);
 			return default(T);
 		}
@@ -47,7 +47,7 @@ namespace UnityEngine
 		public T CallStatic<T>(string method, params object[] args)
 		{
 			if (IsLocale && method == "getDefault" && typeof(T) == typeof(AndroidJavaObject))
-				return (T)(object)new AndroidJavaObject(className, ProcessLanguage());
+				return (T)(object)new AndroidJavaObject(className, CultureInfo.CurrentCulture);
 			Print(className + "." + method, args);
 			return default(T);
 		}
@@ -55,7 +55,7 @@ namespace UnityEngine
 		public T GetStatic<T>(string field)
 		{
 			if (IsLocale && field == "US" && typeof(T) == typeof(AndroidJavaObject))
-				return (T)(object)new AndroidJavaObject(className, "en");
+				return (T)(object)new AndroidJavaObject(className, CultureInfo.GetCultureInfo("en-US"));
 			Console.WriteLine("Android: " + className + "." + field);
 			return default(T);
 		}
@@ -67,36 +67,6 @@ namespace UnityEngine
 		static void Print(string what, object[] args)
 		{
 			Console.WriteLine("Android: " + what + "(" + string.Join(", ", args) + ")");
-		}
-
-		// The language of the process culture, or of LC_ALL/LANG where the runtime has no cultures.
-		static string ProcessLanguage()
-		{
-			string lang = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
-			if (lang != "iv")
-				return lang;
-			string env = Environment.GetEnvironmentVariable("LC_ALL");
-			if (string.IsNullOrEmpty(env))
-				env = Environment.GetEnvironmentVariable("LANG");
-			if (string.IsNullOrEmpty(env) || env.Length < 2 || env == "C" || env.StartsWith("C.") || env == "POSIX")
-				return "en";
-			return env.Substring(0, 2).ToLowerInvariant();
-		}
-
-		static string EnglishName(string language)
-		{
-			try
-			{
-				string name = CultureInfo.GetCultureInfo(language).EnglishName;
-				int paren = name.IndexOf(" (");
-				if (!name.StartsWith("Invariant"))
-					return paren < 0 ? name : name.Substring(0, paren);
-			}
-			catch (CultureNotFoundException)
-			{
-			}
-			int i = Array.IndexOf(new[] { "de", "fr", "it", "ru", "es" }, language);
-			return i < 0 ? "English" : new[] { "German", "French", "Italian", "Russian", "Spanish" }[i];
 		}
 	}
 

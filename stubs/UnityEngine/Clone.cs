@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: Instantiate's cloning (new instances, serialized fields only, references remapped).
+// Stand-in for the Unity engine: Instantiate's cloning of a GameObject tree (new instances, serialized fields and arrays, references remapped).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -13,8 +12,6 @@ namespace UnityEngine
 			GameObject srcRoot = original as GameObject;
 			if (srcRoot == null && original is Component)
 				srcRoot = ((Component)original).gameObject;
-			if (srcRoot == null)
-				return (Object)original.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
 			List<GameObject> sources = EngineHost.Tree(srcRoot);
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			foreach (GameObject src in sources)
@@ -100,25 +97,6 @@ namespace UnityEngine
 					c.SetValue(e, i);
 				}
 				copy = c;
-				return true;
-			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				IList c = (IList)Activator.CreateInstance(type);
-				foreach (object item in (IList)value)
-				{
-					object e;
-					if (!TryCopy(item, map, out e))
-						return false;
-					c.Add(e);
-				}
-				copy = c;
-				return true;
-			}
-			if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(type))
-			{
-				copy = Activator.CreateInstance(type, true);
-				CopyFields(value, copy, map);
 				return true;
 			}
 			return false;

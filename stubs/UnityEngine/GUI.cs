@@ -18,7 +18,7 @@ namespace UnityEngine
 		static bool PointerWentDownIn(Rect r)
 		{
 			Vector3 p = Input.mousePosition;
-			return Input.down && r.Contains(new Vector2(p.x, Screen.height - p.y));
+			return Input.down && r.Contains(new Vector3(p.x, Screen.height - p.y, 0f));
 		}
 
 		public static void DrawTexture(Rect position, Texture image)
@@ -31,25 +31,15 @@ namespace UnityEngine
 			DrawTexture(position, image);
 		}
 
-		public static void Label(Rect position, string text)
+		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			drawn.Add("GUI label \"" + text + "\" " + position);
 		}
 
-		public static void Label(Rect position, string text, GUIStyle style)
-		{
-			Label(position, text);
-		}
-
-		public static bool Button(Rect position, string text)
+		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			drawn.Add("GUI button \"" + text + "\" " + position);
 			return PointerWentDownIn(position);
-		}
-
-		public static bool Button(Rect position, string text, GUIStyle style)
-		{
-			return Button(position, text);
 		}
 	}
 

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Input (pointer and keys set by the host for one frame), KeyCode and Touch.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,7 +25,7 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return keysDown.Contains(KeyName(key));
+			return keysDown.Contains(KeyName(key.ToString()));
 		}
 
 		public static bool GetKeyDown(string name)
@@ -44,30 +43,10 @@ namespace UnityEngine
 			get { return new Touch[0]; }
 		}
 
+		// Keys are told apart by name, in any case: "Escape", "G", "n", "+".
 		internal static string KeyName(string name)
 		{
-			if (name.Length == 1)
-				return name.ToLowerInvariant();
-			KeyCode k;
-			if (Enum.TryParse(name, true, out k))
-				return KeyName(k);
 			return name.ToLowerInvariant();
-		}
-
-		internal static string KeyName(KeyCode key)
-		{
-			if (key >= KeyCode.A && key <= KeyCode.Z)
-				return ((char)('a' + (key - KeyCode.A))).ToString();
-			if (key >= KeyCode.Alpha0 && key <= KeyCode.Alpha9)
-				return ((char)('0' + (key - KeyCode.Alpha0))).ToString();
-			switch (key)
-			{
-			case KeyCode.Plus: return "+";
-			case KeyCode.Minus: return "-";
-			case KeyCode.Period: return ".";
-			case KeyCode.Comma: return ",";
-			default: return key.ToString().ToLowerInvariant();
-			}
 		}
 
 		internal static void Clear()
@@ -80,9 +59,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Escape, Space, Return, Backspace, Plus, Minus, Period, Comma,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		Escape, G
 	}
 
 	public struct Touch

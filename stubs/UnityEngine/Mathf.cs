@@ -82,19 +82,9 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
-
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
 		public bool Contains(Vector3 point)
 		{
-			return Contains((Vector2)point);
+			return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
 		}
 
 		public override string ToString()
@@ -105,11 +95,10 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center, extents;
+		public Vector3 extents;
 
-		public Bounds(Vector3 center, Vector3 size)
+		public Bounds(Vector3 size)
 		{
-			this.center = center;
 			extents = size / 2f;
 		}
 	}

@@ -48,11 +48,6 @@ namespace UnityEngine
 			return name + " (" + GetType().Name + ")";
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, null);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Clone(original, Tuple.Create(position, rotation));

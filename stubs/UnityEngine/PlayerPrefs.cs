@@ -1,20 +1,22 @@
 // Stand-in for the Unity engine: PlayerPrefs, kept in memory and written to a file in persistentDataPath.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text;
 
 namespace UnityEngine
 {
+	/// <summary>
+	/// The game stores strings only, so its typed reads find no int or float and give the default.
+	/// </summary>
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> values;
+		static Dictionary<string, string> values;
 
 		static string FilePath {
 			get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); }
 		}
 
-		static Dictionary<string, object> Values {
+		static Dictionary<string, string> Values {
 			get {
 				if (values == null)
 					values = Read();
@@ -29,81 +31,37 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteAll() { Values.Clear(); }
-		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
+		public static int GetInt(string key, int defaultValue = 0) { return defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { return defaultValue; }
 
 		public static string GetString(string key, string defaultValue = "")
 		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+			string v;
+			return Values.TryGetValue(key, out v) ? v : defaultValue;
 		}
 
-		// One entry a line: type letter, key and value, separated by tabs.
+		// One entry a line: key and value, separated by a tab.
 		public static void Save()
 		{
 			StringBuilder sb = new StringBuilder();
-			foreach (KeyValuePair<string, object> e in Values)
-			{
-				string type = e.Value is int ? "i" : e.Value is float ? "f" : "s";
-				string value = e.Value is float ? ((float)e.Value).ToString("R", CultureInfo.InvariantCulture) : e.Value.ToString();
-				sb.Append(type).Append('\t').Append(Escape(e.Key)).Append('\t').Append(Escape(value)).Append('\n');
-			}
+			foreach (KeyValuePair<string, string> e in Values)
+				sb.Append(e.Key).Append('\t').Append(e.Value).Append('\n');
 			File.WriteAllText(FilePath, sb.ToString());
 		}
 
-		static Dictionary<string, object> Read()
+		static Dictionary<string, string> Read()
 		{
-			Dictionary<string, object> read = new Dictionary<string, object>();
+			Dictionary<string, string> read = new Dictionary<string, string>();
 			if (!File.Exists(FilePath))
 				return read;
 			foreach (string line in File.ReadAllLines(FilePath))
 			{
-				string[] parts = line.Split('\t');
-				if (parts.Length != 3)
-					continue;
-				string key = Unescape(parts[1]), value = Unescape(parts[2]);
-				if (parts[0] == "i")
-					read[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if (parts[0] == "f")
-					read[key] = float.Parse(value, CultureInfo.InvariantCulture);
-				else
-					read[key] = value;
+				int tab = line.IndexOf('\t');
+				if (0 <= tab)
+					read[line.Substring(0, tab)] = line.Substring(tab + 1);
 			}
 			return read;
-		}
-
-		static string Escape(string s)
-		{
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-		}
-
-		static string Unescape(string s)
-		{
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (s[i] != '\\' || i + 1 == s.Length)
-				{
-					sb.Append(s[i]);
-					continue;
-				}
-				char c = s[++i];
-				sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
-			}
-			return sb.ToString();
 		}
 	}
 }

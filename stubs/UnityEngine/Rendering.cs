@@ -17,7 +17,7 @@ namespace UnityEngine
 			}
 		}
 
-		public float aspect {
+		float aspect {
 			get { return (float)Screen.width / Screen.height; }
 		}
 

@@ -32,12 +32,6 @@ namespace UnityEngine
 			return pixels[y * w + x];
 		}
 
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (x >= 0 && x < w && y >= 0 && y < h)
-				pixels[y * w + x] = color;
-		}
-
 		public void SetPixels(Color[] colors)
 		{
 			colors.CopyTo(pixels, 0);
@@ -61,21 +55,12 @@ namespace UnityEngine
 	{
 		Texture2D tex;
 		Rect area;
-		Vector2 pivotPoint;
-		float ppu;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return Create(texture, rect, pivot, 100f);
-		}
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			Sprite s = new Sprite();
 			s.tex = texture;
 			s.area = rect;
-			s.pivotPoint = pivot;
-			s.ppu = pixelsPerUnit;
 			s.name = texture.name;
 			return s;
 		}
@@ -84,16 +69,9 @@ namespace UnityEngine
 			get { return tex; }
 		}
 
-		public Rect rect {
-			get { return area; }
-		}
-
+		// At Unity's default of 100 pixels a unit.
 		public Bounds bounds {
-			get {
-				Vector3 size = new Vector3(area.width / ppu, area.height / ppu, 0f);
-				Vector3 center = new Vector3((0.5f - pivotPoint.x) * size.x, (0.5f - pivotPoint.y) * size.y, 0f);
-				return new Bounds(center, size);
-			}
+			get { return new Bounds(new Vector3(area.width / 100f, area.height / 100f, 0f)); }
 		}
 	}
 }

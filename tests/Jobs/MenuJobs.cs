@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Threading;
 using Xunit;
 using static Jobs.StartProgram;
 
@@ -42,8 +44,12 @@ public class MenuJobs : JobTest {
 
 	[Fact]
 	public void Job12_PauseMenuIconsHouseAdAndFreeStuffVideo() {
-		string output = Run(Accept + "wait 0.5; show; press 115 653; wait 0.1; press 965 653; wait 1.5; show; sleep 6; wait 1; show;"
-			+ " press 965 653; wait 1.5; show; press 251 789; wait 1; show");
+		string data = NewData();
+		string output = Run(Accept + "wait 0.5; show; press 115 653; wait 0.1; press 965 653; wait 1.5; show", data: data);
+		// The next video comes 5 s of real time after the last; the first start's notifications are not due before.
+		Thread.Sleep(5500);
+		File.Delete(Path.Combine(data, "notifications.txt"));
+		output += Run("wait 1; show; press 965 653; wait 1.5; show; press 251 789; wait 1; show", data: data);
 		List<string> s = Shows(output);
 		foreach (string icon in new string[] { "settings", "daily_challenge", "missions", "leaderboard", "store", "share", "info" }) {
 			Assert.Contains("GUI texture " + icon + "_icon", s[0]);

@@ -62,7 +62,7 @@ public class ProgressJobs : JobTest {
 		int letters = Count(output, "collected_CHAR");
 		Assert.True(0 < coins && 0 < letters);
 		foreach (string line in File.ReadAllLines(Path.Combine(data, "playerprefs.txt"))) {
-			Assert.Matches("^s\t[0-9A-F]{32}\t[A-Za-z0-9+/]+=*$", line);
+			Assert.Matches("^[0-9A-F]{32}\t[A-Za-z0-9+/]+=*$", line);
 		}
 		foreach (string file in Directory.GetFiles(Path.Combine(data, "data"))) {
 			Assert.Matches("^[A-Za-z0-9+/]+=*$", File.ReadAllText(file));

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -22,8 +21,7 @@ public static class StartProgram {
 	static readonly string root = FindRoot();
 
 	/// <summary>
-	/// Commands are separated by ';'. "sleep S" is not sent: it holds the input back for S real
-	/// seconds. env holds NAME=VALUE settings on top of the defaults.
+	/// Commands are separated by ';'. env holds NAME=VALUE settings on top of the defaults.
 	/// </summary>
 	public static string Run(string commands, int seed = 1, string data = null, params string[] env) {
 		ProcessStartInfo psi = new ProcessStartInfo(Dotnet());
@@ -51,10 +49,7 @@ public static class StartProgram {
 		try {
 			foreach (string c in commands.Split(';')) {
 				string line = c.Trim();
-				if (line.StartsWith("sleep ")) {
-					p.StandardInput.Flush();
-					Thread.Sleep(TimeSpan.FromSeconds(double.Parse(line.Substring(6), CultureInfo.InvariantCulture)));
-				} else if (0 < line.Length) {
+				if (0 < line.Length) {
 					p.StandardInput.WriteLine(line);
 				}
 			}

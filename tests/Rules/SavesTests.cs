@@ -48,13 +48,10 @@ public class SavesTests {
 	[Fact]
 	public void MissingEntriesFallBackToPlainPrefsThenToTheDefault() {
 		PlayerPrefs.SetString("s", "plain");
-		PlayerPrefs.SetInt("i", 7);
-		PlayerPrefs.SetFloat("f", 1.5f);
 		Assert.Equal("plain", SecurePlayerPrefs.GetString("s"));
 		Assert.Equal("dflt", SecurePlayerPrefs.GetString("s", "dflt"));
-		Assert.Equal(7, SecurePlayerPrefs.GetInt("i", 3));
 		Assert.Equal(3, SecurePlayerPrefs.GetInt("none", 3));
-		Assert.Equal(1.5f, SecurePlayerPrefs.GetFloat("f", 2f));
+		Assert.Equal(2f, SecurePlayerPrefs.GetFloat("none", 2f));
 		Assert.True(SecurePlayerPrefs.GetBool("none", true));
 	}
 
