@@ -210,25 +210,7 @@ namespace UnityEngine
 
 		internal static void Quit()
 		{
-			foreach (GameObject go in scene.ToArray())
-				foreach (Component c in go.components.ToArray())
-				{
-					MonoBehaviour b = c as MonoBehaviour;
-					if (b != null && b.onEnableCalled)
-					{
-						b.onEnableCalled = false;
-						Send(b, "OnDisable");
-					}
-				}
-			foreach (GameObject go in scene.ToArray())
-				foreach (Component c in go.components.ToArray())
-				{
-					MonoBehaviour b = c as MonoBehaviour;
-					if (b != null && b.awoken)
-						Send(b, "OnDestroy");
-				}
-			foreach (GameObject go in scene)
-				MarkDestroyed(go);
+			TearDown(new List<GameObject>(scene));
 			scene.Clear();
 			coroutines.Clear();
 			callbacks.Clear();

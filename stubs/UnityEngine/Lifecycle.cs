@@ -171,19 +171,10 @@ namespace UnityEngine
 			if (go != null)
 			{
 				List<GameObject> tree = Tree(go);
-				foreach (GameObject g in tree)
-					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour)
-							Disable((MonoBehaviour)c);
-				foreach (GameObject g in tree)
-					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour && ((MonoBehaviour)c).awoken)
-							Send((MonoBehaviour)c, "OnDestroy");
+				TearDown(tree);
 				Transform t = go.transform;
 				if (t.parentTransform != null)
 					t.parentTransform.children.Remove(t);
-				foreach (GameObject g in tree)
-					MarkDestroyed(g);
 				scene.RemoveAll(tree.Contains);
 			}
 			else if (comp != null && !(comp is Transform))
@@ -200,6 +191,21 @@ namespace UnityEngine
 			}
 			else if (comp == null)
 				o.destroyed = true;
+		}
+
+		// OnDisable to every behaviour of the objects, then OnDestroy to those that woke; then they count as destroyed.
+		static void TearDown(List<GameObject> objects)
+		{
+			foreach (GameObject g in objects)
+				foreach (Component c in g.components.ToArray())
+					if (c is MonoBehaviour)
+						Disable((MonoBehaviour)c);
+			foreach (GameObject g in objects)
+				foreach (Component c in g.components.ToArray())
+					if (c is MonoBehaviour && ((MonoBehaviour)c).awoken)
+						Send((MonoBehaviour)c, "OnDestroy");
+			foreach (GameObject g in objects)
+				MarkDestroyed(g);
 		}
 
 		static void MarkDestroyed(GameObject go)
