@@ -52,6 +52,7 @@ public class AdMobAndroid : AdsProvider {
 
 	public void CancelEntryAd() {
 		entryAd.Destroy();
+		entryAd = new InterstitialAd("YOUR_ANDROID_ENTRY_AD_UNIT_ID");
 		isEntryAdVisible = false;
 	}
 
@@ -106,6 +107,7 @@ public class AdMobAndroid : AdsProvider {
 		// An entry ad takes precedence. Both flags are reset afterwards either way.
 		if (isEntryAdVisible) {
 			entryAd.Destroy();
+			entryAd = new InterstitialAd("YOUR_ANDROID_ENTRY_AD_UNIT_ID");
 		} else if (isGameOverAdVisible) {
 			// The handler moves to the replacement ad, which must keep it for deferred loads to
 			// run.

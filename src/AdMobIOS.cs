@@ -51,6 +51,7 @@ public class AdMobIOS : AdsProvider {
 
 	public void CancelEntryAd() {
 		entryAd.Destroy();
+		entryAd = new InterstitialAd("YOUR_IOS_ENTRY_AD_UNIT_ID");
 		isEntryAdVisible = false;
 	}
 
@@ -95,6 +96,7 @@ public class AdMobIOS : AdsProvider {
 	public void CloseVisibleAds() {
 		if (isEntryAdVisible) {
 			entryAd.Destroy();
+			entryAd = new InterstitialAd("YOUR_IOS_ENTRY_AD_UNIT_ID");
 		} else if (isGameOverAdVisible) {
 			gameOverAd.Destroy();
 			gameOverAd = new InterstitialAd("YOUR_IOS_INTERSTITIAL_AD_UNIT_ID");

@@ -220,10 +220,11 @@ public class AdsBalancerIOS : AdsProvider {
 	
 	/// <summary>
 	/// Same cumulative order as the entry draw. It draws again whenever the Dravodex band is hit
-	/// while Dravodex has nothing loaded.
+	/// while Dravodex has nothing loaded; after 20 such draws the current provider is kept.
 	/// </summary>
 	void ChooseInterstitialAdProvider () {
 		bool localFlow = true;
+		int draws = 0;
 		do {
 			float value = UnityEngine.Random.value;
 			if (value < startappIntProb) {
@@ -241,7 +242,7 @@ public class AdsBalancerIOS : AdsProvider {
 					localFlow = false;
 				}
 			}
-		} while (localFlow);
+		} while (localFlow && ++draws < 20);
 	}
 	
 	void AdsProvider.ShowBanner () {

@@ -9,7 +9,7 @@ public class CoinsHUDUpdater : MonoBehaviour {
     private bool isBannerVisible;
     private void Reset()
     {
-        coinsText = coinsText ?? GetComponent<Text>();
+        coinsText = coinsText != null ? coinsText : GetComponent<Text>();
     }
     private void Start()
     {

@@ -106,12 +106,15 @@ public class GameStats
 
    public void SaveAll()
    {
-      SecurePlayerPrefs.SetInt(LEVEL, Level);
-      // In demo mode, fixed values are written, so demo play never replaces real progress or
-      // scores.
-      SecurePlayerPrefs.SetFloat(PROGRESS, isDemoMode ? 0.8f : CurrentProgress);
-      SecurePlayerPrefs.SetInt(HIGHSCORE, isDemoMode ? 100 : Highscore);
-      SecurePlayerPrefs.SetInt(HIGHSCORE_IN_GP, isDemoMode ? 100 : HighscoreGP);
+      // In demo mode, level, progress and scores are not written, so demo play never replaces
+      // real progress or scores.
+      if (!isDemoMode)
+      {
+         SecurePlayerPrefs.SetInt(LEVEL, Level);
+         SecurePlayerPrefs.SetFloat(PROGRESS, CurrentProgress);
+         SecurePlayerPrefs.SetInt(HIGHSCORE, Highscore);
+         SecurePlayerPrefs.SetInt(HIGHSCORE_IN_GP, HighscoreGP);
+      }
       SecurePlayerPrefs.SetInt(AUDIO_ON, IsSoundOn ? 1 : 0);
       SecurePlayerPrefs.SetInt(MUSIC_ON, IsMusicOn ? 1 : 0);
       SecurePlayerPrefs.SetInt(RUN_COUNT, RunCount);

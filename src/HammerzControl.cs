@@ -149,8 +149,8 @@ public class HammerzControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Restarts the stagger clock and the opening state; positions are written to the transforms on
-    /// each pair's next update.
+    /// Restarts the stagger clock and the opening state, and puts every pair back in the closed
+    /// pose.
     /// </summary>
     void ResetAllHammerz()
     {
@@ -160,6 +160,8 @@ public class HammerzControl : MonoBehaviour
             isOpening[h] = true;
             leftPos[h].x = -leftExtents[h];
             rightPos[h].x = rightExtents[h];
+            leftHammerz[h].transform.localPosition = leftPos[h];
+            rightHammerz[h].transform.localPosition = rightPos[h];
         }
     }
 

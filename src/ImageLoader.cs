@@ -77,13 +77,18 @@ public class ImageLoader {
 	/// </summary>
 	void LoadHouseAdImage() {
 		var uri = GetFilePath();
+		var www = imagewww;
+		imagewww = null;
 		
-		// Overwrites any cached copy with whatever the request returned; the reload below then
-		// checks size and decodability.
-		File.WriteAllBytes(uri, imagewww.bytes);
-		
-		// Re-run the load process as a cached image on disk now
-		LoadHouseAdImageFromFileOrStartDownloadingFromServer();
+		// A failed or short download is dropped and any cached copy kept, so each request is
+		// handled once. Otherwise the body overwrites the cached copy; the reload below then
+		// checks decodability.
+		if (string.IsNullOrEmpty(www.error) && 1000 <= www.bytes.Length) {
+			File.WriteAllBytes(uri, www.bytes);
+			
+			// Re-run the load process as a cached image on disk now
+			LoadHouseAdImageFromFileOrStartDownloadingFromServer();
+		}
 	}// LoadHouseAdImage
 	
 	/// <summary>

@@ -78,7 +78,7 @@ public class Mission
         sb.Append(IS_COMPLETE).Append("\":\"").Append(IsComplete.ToString().ToLowerInvariant()).Append("\",\"");
         // An unfinished one-run mission cannot resume its run after a reload, so its progress is
         // saved as 0.
-        if (IsInOneRun)
+        if (IsInOneRun && !IsComplete)
         {
             sb.Append(PROGRESS).Append("\":\"").Append(0).Append("\"}");
         }

@@ -37,7 +37,7 @@ public class NewUIAnim : MonoBehaviour {
             // sprites must not be empty, or the modulo throws.
             curImg = (curImg + 1) % sprites.Length;
             img.sprite = sprites[curImg];
-            curDelta = 0f;
+            curDelta -= delta;
         }
     }
 }

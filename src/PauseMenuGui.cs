@@ -140,10 +140,10 @@ public class PauseMenuGui : MonoBehaviour {
 
 	public void DrawGUI () {
 
-		// In scalable mode every rect and style is rebuilt each frame so the layout follows the
-		// screen size. This also puts every rect back at its shown position before the slide step
-		// below.
-		if (isNotInit || c.isScalableMode) {
+		// In scalable mode every rect and style is rebuilt when the screen size changes, so the
+		// layout follows it. This also puts every rect back at its shown position before the slide
+		// step below.
+		if (isNotInit || (c.isScalableMode && (outyr != Screen.height || bgRect.width != Screen.width))) {
 			isNotInit = false;
 			Init ();
 		}

@@ -80,7 +80,7 @@ public class RewardedVideoAdsProviderAndroidVungle : RewardedVideoAdsProvider {
 
   private void AdCached(string placement, bool isPlayable){
     Debug.Log("Vungle video ad cached and ready to play");
-    isAdCached = true;
+    isAdCached = isPlayable;
   }
   
   private void AdFinishedAction(string placement, AdFinishedEventArgs args){

@@ -14,7 +14,7 @@ public class ScoreHUDUpdater : MonoBehaviour
 
     private void Reset()
     {
-        scoreText = scoreText ?? GetComponent<Text>();
+        scoreText = scoreText != null ? scoreText : GetComponent<Text>();
     }
 
     private void Start()

@@ -10,7 +10,7 @@ public class ScoreMultiplierHUDUpdater : MonoBehaviour
 
     private void Reset()
     {
-        scoreMultiplierText = scoreMultiplierText ?? GetComponent<Text>();
+        scoreMultiplierText = scoreMultiplierText != null ? scoreMultiplierText : GetComponent<Text>();
     }
 
     private void Start()

@@ -39,7 +39,7 @@ public class StartAppAndroid : AdsProvider {
     if (adLoader.IsAdLoaded) {
       // Cleared before showing so the same ad is not shown twice. A new load starts right after.
       adLoader.IsAdLoaded = false;
-      StartAppWrapper.showAd ();
+      StartAppWrapper.showAd (adDisplayed);
       ((AdsProvider)this).LoadInterstitialAd ();
     }
   }

@@ -15,7 +15,7 @@ public class UnderAdGuiView : MonoBehaviour
     /// </summary>
     void Reset()
     {
-        marginTransform = marginTransform ?? GetComponent<RectTransform>();
+        marginTransform = marginTransform != null ? marginTransform : GetComponent<RectTransform>();
     }
 
     bool isBannerVisible;

@@ -51,7 +51,7 @@ namespace LocRetNot
             // set the launched flag that the next line reads.
             LocalRetentionNotifications.Reschedule(Settings);
 
-            WasLaunchedByNotification = LocalRetentionNotifications.WasLaunchedByNotification;
+            WasLaunchedByNotification = LocalRetentionNotifications.WasLaunchedByNotification ?? false;
         }
         #endregion
     }

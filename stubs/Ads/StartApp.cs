@@ -1,4 +1,4 @@
-// Stand-in for the StartApp ads SDK: banner and interstitial calls print; a requested ad arrives on a later frame, or fails offline.
+// Stand-in for the StartApp ads SDK: banner and interstitial calls print; a requested ad arrives on a later frame, or fails offline; a shown ad hides on the next frame.
 using UnityEngine;
 
 namespace StartApp
@@ -39,8 +39,10 @@ namespace StartApp
 			EngineHost.Later(1, Application.Offline ? listener.onFailedToReceiveAd : listener.onReceiveAd);
 		}
 
-		public static void showAd() {
+		public static void showAd(AdDisplayListener listener) {
 			Debug.Log("StartApp: ad shown");
+			listener.adDisplayed();
+			EngineHost.Later(1, listener.adHidden);
 		}
 
 		public static bool onBackPressed(string gameObjectName) {

@@ -98,6 +98,14 @@ public class AdsRulesTests {
 	}
 
 	[Fact]
+	public void AFailedIconDownloadIsNotCached() {
+		World.Fresh();
+		ImageLoader loader = new ImageLoader("missing.png", "https://houseads.example/");
+		Assert.False(loader.IsImageLoaded());
+		Assert.False(System.IO.File.Exists(Application.persistentDataPath + "/missing.png"));
+	}
+
+	[Fact]
 	public void StoredVideoRulesAreReadOnStartAndMissingOnesWritten() {
 		World.Scene();
 		Assert.Equal(30f, SecurePlayerPrefs.GetFloat("offerVideosAfter"));

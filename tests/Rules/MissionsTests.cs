@@ -76,6 +76,7 @@ public class MissionsTests {
 		Assert.Equal("COINS 100 25", Key(p) + " " + p.Progress);
 		Assert.Equal("COINS in one run 30 0", Key(r) + " " + r.Progress);
 		Assert.True(d.IsComplete);
+		Assert.Equal(3, d.Progress);
 	}
 
 	[Fact]

@@ -34,6 +34,12 @@ public class StatsAndTextsTests {
 		World.Restart();
 		gs = GameStats.GetGameStats();
 		Assert.Equal(new object[] { 9, false, true, 700, 2 }, new object[] { gs.Level, gs.IsMusicOn, gs.IsSoundOn, gs.Highscore, gs.RunCount });
+		// A demo start saves without replacing them.
+		World.Restart();
+		GameStats.GetGameStats(true).SaveAll();
+		World.Restart();
+		gs = GameStats.GetGameStats();
+		Assert.Equal(new[] { 9, 700 }, new[] { gs.Level, gs.Highscore });
 	}
 
 	[Fact]
