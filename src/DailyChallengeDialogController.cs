@@ -20,8 +20,9 @@ public class DailyChallengeDialogController : MonoBehaviour {
 			// The panel is taken to be centred on screen. A click outside it closes the dialog. Its
 			// size is in canvas units, scaled here to screen pixels.
 			Rect r = panelRT.rect;
-			r.width *= GetComponentInParent<Canvas>().scaleFactor;
-			r.height *= GetComponentInParent<Canvas>().scaleFactor;
+			float scale = GetComponentInParent<Canvas>().scaleFactor;
+			r.width *= scale;
+			r.height *= scale;
 			r.x = (Screen.width - r.width) / 2;
 			r.y = (Screen.height - r.height) / 2;
 			if (!r.Contains (Input.mousePosition)) {

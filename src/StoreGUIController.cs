@@ -27,8 +27,9 @@ public class StoreGUIController : MonoBehaviour {
 			// The panel is taken as centred. The box is symmetric, so mousePosition's bottom-left
 			// origin needs no flip. Its size is in canvas units, scaled here to screen pixels.
 			Rect inputRect = panelRT.rect;
-			inputRect.width *= GetComponentInParent<Canvas>().scaleFactor;
-			inputRect.height *= GetComponentInParent<Canvas>().scaleFactor;
+			float scale = GetComponentInParent<Canvas>().scaleFactor;
+			inputRect.width *= scale;
+			inputRect.height *= scale;
 			inputRect.x = (Screen.width - inputRect.width) / 2.0f;
 			inputRect.y = (Screen.height- inputRect.height) / 2.0f;
 			if (!inputRect.Contains(Input.mousePosition)) {
