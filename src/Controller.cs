@@ -469,7 +469,7 @@ public class Controller : MonoBehaviour {
 	}
 
 	public void MissionSetCompleted () {
-		currencyController.CreditAmmount (DebitableItem.DebitalbeItemType.GEMS, 12);
+		currencyController.CreditAmmount (DebitableItem.DebitalbeItemType.GEMS, MissionController.GEMS_ON_SET_COMPLETE);
 		DropDown.dd.MissionSetCompleted ();
 		DravodexAnalytics.LogEvent ("MissionSetCompleted_" + missionController.GetCurrentMissionSet(), "SetCompleted", missionController.GetCurrentMissionSet());
 	}
@@ -749,7 +749,7 @@ public class Controller : MonoBehaviour {
 		int x2ScoreFactor = collectibleUIController.scoreX2.ItemActive() ? 2 : 1;
 		// Level 4 gives factor 1, Level 5 gives 2, Level 3 gives 0, and lower levels give a
 		// negative factor.
-		return x2ScoreFactor * (gameStats.Level - 4 + 1);
+		return x2ScoreFactor * (gameStats.Level - NewTileController.FIRST + 1);
 	}
 
 	public int GetGems() {
@@ -850,7 +850,7 @@ public class Controller : MonoBehaviour {
 		// The level's factor, not doubled by score x2. Factors 1 to 3 give 100, 200 and 300. Any
 		// other factor, including 0 or negative, scales 300 by 20% per step from 1: factor 4 gives
 		// 480, factor 0 gives 240.
-		int levelFactor = gameStats.Level - 4 + 1;
+		int levelFactor = gameStats.Level - NewTileController.FIRST + 1;
 		switch (levelFactor) {
 		case 1:
 			return 100.0f;

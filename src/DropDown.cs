@@ -201,8 +201,7 @@ public class DropDown : MonoBehaviour {
 
     private void ShowMissionSetCompleted(ProgressItem pi)
     {
-        // The gem count shown is fixed text, not read from the reward actually given.
-        this.missionSetGemCountText.text = 12.ToString();
+        this.missionSetGemCountText.text = MissionController.GEMS_ON_SET_COMPLETE.ToString();
         this.missionSetCompletedText.text = pi.Data;
         this.missionSetCompleted.SetActive(true);
 

@@ -31,7 +31,7 @@ public class GameStats
        // A stored level of 0 means nothing was saved yet. A fresh install starts at level 4 with
        // music and sound on.
        if (Level == 0) {
-           Level = 4;
+           Level = NewTileController.FIRST;
            IsMusicOn = true;
            IsSoundOn = true;
        }
@@ -93,7 +93,7 @@ public class GameStats
 
    public void ResetAll()
    {
-      Level = 4;
+      Level = NewTileController.FIRST;
       CurrentProgress = 0;
       Highscore = 0;
       HighscoreGP = 0;

@@ -49,7 +49,7 @@ public class MissionDialogController : DialogController {
         // The set index is shown one-based, so set 0 displays as 1.
         missionSet.text = string.Format(Texts.MissionSet, Controller.c.missionController.GetCurrentMissionSet() + 1);
         rewardText.text = Texts.GemsUC;
-        gemsCountText.text = 12.ToString();
+        gemsCountText.text = MissionController.GEMS_ON_SET_COMPLETE.ToString();
     }
     
     /// <summary>

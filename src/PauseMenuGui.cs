@@ -77,8 +77,8 @@ public class PauseMenuGui : MonoBehaviour {
 	private Rect freeStuffIconRect;
 	private GUIStyle freeStuffTitleTextStyle;
 	private GUIStyle freeStuffMultTextStyle;
-	private string coinsMult = (50).ToString () + "x";
-	private string gemsMult = (2).ToString () + "x";
+	private string coinsMult = Controller.FREE_COINS_COUNT_ON_VIDEO.ToString () + "x";
+	private string gemsMult = Controller.FREE_GEMS_COUNT_ON_VIDEO.ToString () + "x";
 
 
 	private bool houseIconAdClose = false;

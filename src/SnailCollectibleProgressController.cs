@@ -12,7 +12,7 @@ public class SnailCollectibleProgressController : CollectibleProgressController
 	public float GetSpeedFactor() {
 		if (duration - TimeLeft < TRANSITION_TIME) {
 			// Ramp-in: this reaches 0.5 once a second of the effect has elapsed.
-			return Mathf.Lerp (FACTOR, 1, (1 - (duration - TimeLeft)) / TRANSITION_TIME);
+			return Mathf.Lerp (FACTOR, 1, (TRANSITION_TIME - (duration - TimeLeft)) / TRANSITION_TIME);
 		}
 		if (TimeLeft < TRANSITION_TIME) {
 			// Ramp-out: speed goes back to 1 as TimeLeft reaches 0.

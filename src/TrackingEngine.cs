@@ -392,7 +392,7 @@ public class TrackItem{
 	}
 		
 	public void FromJson(JSONNode n){
-		Total = n ["T"].AsInt;
+		Total = n [TOTAL].AsInt;
 		LastGame = n [LAST_GAME].AsInt;
 		LastPeriod = n [LAST_PERIOD].AsInt;
 	}

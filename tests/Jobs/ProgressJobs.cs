@@ -21,7 +21,7 @@ public class ProgressJobs : JobTest {
 		Assert.InRange(length, 3, 6);
 		Assert.Equal(1, Count(s[0], "Text LetterFound: "));
 		Assert.Equal(1, Count(output, "Sound: dcComplete"));
-		int gems = Count(output, "collected_GEM") + 12 * Count(output, "| SetCompleted |") + 1;
+		int gems = Count(output, "collected_GEM") + MissionController.GEMS_ON_SET_COMPLETE * Count(output, "| SetCompleted |") + 1;
 		Assert.Contains("gems " + gems + ",", s[1]);
 		for (int i = 1; i <= length; i++) {
 			Assert.Contains("Text Word" + length + "Found" + i + ": ", s[1]);
@@ -48,7 +48,7 @@ public class ProgressJobs : JobTest {
 		Assert.Contains("Text Mission1Done", s[2]);
 		Assert.Contains("Text SkipMission2Price: 600", s[2]);
 		Assert.Contains("coins 0;", s[3]);
-		Assert.Contains("gems " + (Int(s[2], @"gems (\d+)") + 12) + ",", s[3]);
+		Assert.Contains("gems " + (Int(s[2], @"gems (\d+)") + MissionController.GEMS_ON_SET_COMPLETE) + ",", s[3]);
 		Assert.Contains("Text MissionsSet: Mission set 2", s[3]);
 		Assert.Equal(3, Regex.Matches(s[3], @"Text Mission\dText: .* left").Count);
 	}
