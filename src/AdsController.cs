@@ -73,7 +73,7 @@ public class AdsController : MonoBehaviour {
 		// Density is relative to 160 dpi. For example, at 320 dpi the quality is 2, so an
 		// 1080-pixel-high screen (at most 1440) gets a 100-pixel banner. An unknown density (0)
 		// or one under 80 dpi counts as 1.
-		int quality = Mathf.Max(1, Mathf.RoundToInt(((float) Screen.dpi) / 160f));
+		int quality = Mathf.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
 		if(Screen.height <= 400 * quality){
 			height = 32 * quality;
 		}

@@ -101,8 +101,7 @@ public class Cache : MonoBehaviour {
 		// copied.
 		original.SetActive (false);
 		originals.Add (tag, original);
-		Stack<GameObject> cacheStack = new Stack<GameObject> ();
-		cache.Add (tag, cacheStack);
+		cache.Add (tag, new Stack<GameObject> ());
 	}
 
 	public GameObject GetObject(string tag) 
@@ -130,8 +129,7 @@ public class Cache : MonoBehaviour {
 	public void PutObject(GameObject go)
 	{
 		// Objects must keep the tag they were created with, or they return to the wrong stack.
-		Stack<GameObject> cacheStack = cache [go.tag];
-		cacheStack.Push (go);
+		cache [go.tag].Push (go);
 		go.SetActive (false);
 	}
 }

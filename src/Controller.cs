@@ -570,8 +570,7 @@ public class Controller : MonoBehaviour {
 		if (isMoving) {
 			UpdateScore();
 			UpdateSpeedFactor();
-			float  ds;
-			ds = GetDS();
+			float ds = GetDS();
 			distance += ds;
 			cpos.y -= ds;
 			tilesParent.transform.position = cpos;
@@ -598,8 +597,7 @@ public class Controller : MonoBehaviour {
 			cpos.y += 50;
 			tilesParent.transform.position = cpos;
 			foreach (GameObject tile in tiles) {
-				Vector3 temppos = new Vector3(tile.transform.localPosition.x, tile.transform.localPosition.y - 50, tile.transform.localPosition.z);
-				tile.transform.localPosition = temppos;
+				tile.transform.localPosition = new Vector3(tile.transform.localPosition.x, tile.transform.localPosition.y - 50, tile.transform.localPosition.z);
 			}
 		}
 	}

@@ -83,10 +83,7 @@ public class DravodexAds : MonoBehaviour, AdsProvider
 
 	private bool CanShowAd()
 	{
-		bool result = false;
-		result = this.hac.HasHouseAds;
-
-		return result;
+		return this.hac.HasHouseAds;
 	}
 
 	public bool IsInterstitialAdLoaded ()

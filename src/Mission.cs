@@ -196,9 +196,8 @@ public class Mission
 
     private string GenerateMissionText(string action, string actionInOneRun)
     {
-        string actionInCorrectLanguage = IsInOneRun ? actionInOneRun : action;
         // The format gets {0} = Ammount and {1} = the localized item name for that amount.
-        return String.Format(actionInCorrectLanguage, Ammount, TrackingEngine.te.GetI18nStringForTItem(Type, Ammount));
+        return String.Format(IsInOneRun ? actionInOneRun : action, Ammount, TrackingEngine.te.GetI18nStringForTItem(Type, Ammount));
     }
 
     private string GenerateContinueGameText()

@@ -82,8 +82,7 @@ public class MonsterPath : MonoBehaviour
       var t = transform.GetChild(1);
       movingObjects = new MovingObject[t.childCount];
       for (int i = 0; i < movingObjects.Length; i++) {
-         Transform tra = t.GetChild (i);
-         movingObjects [i] = tra.GetComponent<MovingObject>();
+         movingObjects [i] = t.GetChild (i).GetComponent<MovingObject>();
          if (isPathClosed) {
             movingObjects [i].SetWayPoints (waypoints, isPathClosed);
          } 

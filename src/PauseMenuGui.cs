@@ -221,8 +221,7 @@ public class PauseMenuGui : MonoBehaviour {
 		float min = -houseAdIconBGRect.width;
 		float x = houseAdIconRect.x;
 		// A closed tile stays slid out until NewGame clears the flag.
-		bool ad = isHiding || houseIconAdClose;
-		if (ad) {
+		if (isHiding || houseIconAdClose) {
 			x = Mathf.Max (x - delta, min);
 		} else {
 			x = Mathf.Min (x + delta, 0.0f);
@@ -245,8 +244,7 @@ public class PauseMenuGui : MonoBehaviour {
 		float x = freeStuffVideoRect.x;
 		// The tile stays slid out while no video is available, so it slides in from the edge once
 		// one is ready.
-		bool ad = isHiding || !Controller.c.IsVideoAvailable ();
-		if (ad) {
+		if (isHiding || !Controller.c.IsVideoAvailable ()) {
 			x = Mathf.Min (x + delta, max);
 		} else {
 			x = System.Math.Max (x - delta, min);
@@ -559,7 +557,7 @@ public class PauseMenuGui : MonoBehaviour {
 		}
 	}
 
-	private void LogCallback<IShareResult>(IShareResult response)
+	private void LogCallback(Facebook.Unity.IShareResult response)
 	{
 		Debug.Log(response.ToString());
 	}
@@ -621,7 +619,7 @@ public class PauseMenuGui : MonoBehaviour {
 	/// The login callback.
 	/// </summary>
 	/// <param name="result">Result.</param>
-	void LoginCallback<ILoginResult>(ILoginResult result)
+	void LoginCallback(Facebook.Unity.ILoginResult result)
 	{
 		Debug.Log("res err: " + result.ToString());
 		// Cleared whatever the outcome, so a cancelled login can be retried on the next tap.

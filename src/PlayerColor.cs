@@ -3,9 +3,9 @@ using UnityEngine;
 public class PlayerColor : MonoBehaviour
 {
     public static Color orange = new Color(1, 0.5F, 0);
-    private static Color rosa = new Color(1, (float) 0.26, (float) 0.99);
+    private static Color rosa = new Color(1, 0.26f, 0.99f);
     private static Color lightGreen = Color.green;
-    private static Color lightBlue = new Color((float) 0.16, (float) 0.42, 1);
+    private static Color lightBlue = new Color(0.16f, 0.42f, 1);
 
     [SerializeField] private SpriteRenderer playerSprite;
 

@@ -83,8 +83,7 @@ public class Texts
 		AndroidJavaClass javaLocale = new AndroidJavaClass("java/util/Locale");
 		AndroidJavaObject currentLocale = javaLocale.CallStatic<AndroidJavaObject>("getDefault");
 		AndroidJavaObject usLocale = javaLocale.GetStatic<AndroidJavaObject>("US");
-		string systemLanguage = currentLocale.Call<string>("getDisplayLanguage", usLocale);
-		return systemLanguage;
+		return currentLocale.Call<string>("getDisplayLanguage", usLocale);
 	}
 
 	/// <summary>

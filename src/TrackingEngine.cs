@@ -149,8 +149,7 @@ public class TrackingEngine {
 	/// </summary>
 	public void ScoreProgress(int ammount){
 		UpdateTI (TItems.SCORE, ammount);
-		var score = trackedItems [TrackingEngine.TItems.HIGHSCORE];
-		score.LastGame += ammount;
+		trackedItems [TItems.HIGHSCORE].LastGame += ammount;
 	}
 		
 	public void CoinsSpend(int ammount){
@@ -279,8 +278,7 @@ public class TrackingEngine {
 
 		var tEnum = GetEnumValues<TItems>();
 		for (int i = 0; i < tEnum.Length; i++) {
-			var ti = new TrackItem();
-			trackedItems.Add(tEnum[i], ti);
+			trackedItems.Add(tEnum[i], new TrackItem());
 		}
 	}
 
@@ -322,8 +320,7 @@ public class TrackingEngine {
 			// Items absent from the file keep their zero values, so new enum entries load from
 			// older files.
 			if (0 < item.Count) {
-				TrackItem t = trackedItems [tEnum[i]];
-				t.FromJson (item);
+				trackedItems [tEnum[i]].FromJson (item);
 			}
 		}
 	}

@@ -212,8 +212,7 @@ public static class SecurePlayerPrefs
 	public static bool HasKey(string key)
 	{
 		string newKey = GenerateMD5(key);
-        bool ret = PlayerPrefs.HasKey(newKey);
-        return ret;
+        return PlayerPrefs.HasKey(newKey);
 	}
 
 	private static string GenerateMD5(string text)

@@ -616,8 +616,7 @@ public static class Scene {
 	/// An opaque white placeholder; at 100 pixels per unit its size sets the sprite's bounds.
 	/// </summary>
 	static Sprite Spr(string name, int w, int h) {
-		Texture2D tex = Tex(name, w, h);
-		return Sprite.Create(tex, new Rect(0f, 0f, w, h), new Vector2(0.5f, 0.5f));
+		return Sprite.Create(Tex(name, w, h), new Rect(0f, 0f, w, h), new Vector2(0.5f, 0.5f));
 	}
 
 	static Texture2D Tex(string name, int w = 8, int h = 8) {
