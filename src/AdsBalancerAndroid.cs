@@ -213,23 +213,23 @@ public class AdsBalancerAndroid : AdsProvider {
     }
 
 	private void ChooseInterstitialAdProvider() {
-		bool found = true;
-		// found is true while still searching. A draw in dravodex's band counts only if its
-		// interstitial is loaded. After 20 misses the current provider is kept.
-		for (int i = 0; i < 20 && found; i++) {
+		bool searching = true;
+		// A draw in dravodex's band counts only if its interstitial is loaded. After 20 misses the
+		// current provider is kept.
+		for (int i = 0; i < 20 && searching; i++) {
 			float value = UnityEngine.Random.value;
 			if (value < startappIntProb) {
 				currInterstitialAdProvider = startapp;
-				found = false;
+				searching = false;
 			} else if (value < (startappIntProb + leadboltIntProb)) {
 				currInterstitialAdProvider = leadbolt;
-				found = false;
+				searching = false;
 			} else if (value < (startappIntProb + leadboltIntProb + admobIntProb)) {
 				currInterstitialAdProvider = admob;
-				found = false;
+				searching = false;
             } else if (dravodex.IsInterstitialAdLoaded()) {
 				currInterstitialAdProvider = dravodex;
-				found = false;
+				searching = false;
 			}
 		}
 	}

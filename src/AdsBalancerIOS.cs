@@ -223,26 +223,26 @@ public class AdsBalancerIOS : AdsProvider {
 	/// while Dravodex has nothing loaded; after 20 such draws the current provider is kept.
 	/// </summary>
 	void ChooseInterstitialAdProvider () {
-		bool localFlow = true;
+		bool searching = true;
 		int draws = 0;
 		do {
 			float value = UnityEngine.Random.value;
 			if (value < startappIntProb) {
 				currInterstitialAdProvider = startapp;
-				localFlow = false;
+				searching = false;
 			} else if (value < startappIntProb + leadboltIntProb) {
 				currInterstitialAdProvider = leadbolt;
-				localFlow = false;
+				searching = false;
 			} else if (value < startappIntProb + leadboltIntProb + admobIntProb) {
 				currInterstitialAdProvider = admob;
-				localFlow = false;
+				searching = false;
 			} else {
 				if (dravodex.IsInterstitialAdLoaded ()) {
 					currInterstitialAdProvider = dravodex;
-					localFlow = false;
+					searching = false;
 				}
 			}
-		} while (localFlow && ++draws < 20);
+		} while (searching && ++draws < 20);
 	}
 	
 	void AdsProvider.ShowBanner () {

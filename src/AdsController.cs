@@ -70,18 +70,18 @@ public class AdsController : MonoBehaviour {
 
 	public static int CalculateBannerHeight(){
 		int height = 0;
-		// Density is relative to 160 dpi. For example, at 320 dpi the quality is 2, so an
+		// Density is relative to 160 dpi. For example, at 320 dpi the density is 2, so an
 		// 1080-pixel-high screen (at most 1440) gets a 100-pixel banner. An unknown density (0)
 		// or one under 80 dpi counts as 1.
-		int quality = Mathf.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
-		if(Screen.height <= 400 * quality){
-			height = 32 * quality;
+		int density = Mathf.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
+		if(Screen.height <= 400 * density){
+			height = 32 * density;
 		}
-		else if(Screen.height <= 720 * quality){
-			height = 50 * quality;
+		else if(Screen.height <= 720 * density){
+			height = 50 * density;
 		}
 		else{
-			height = 90 * quality;
+			height = 90 * density;
 		}
 
 

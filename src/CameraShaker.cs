@@ -23,16 +23,16 @@ public class CameraShaker : MonoBehaviour {
 		float periodX = 0.07f;
 		float periodY = 0.08f;
 
-		float timeToFly = 0.0f;
+		float elapsed = 0.0f;
 		float intensity = 0.15f;
 
 		Vector3 newPos = transform.localPosition;
-		while (timeToFly < shakeDuration) {
-			timeToFly += Time.deltaTime;
+		while (elapsed < shakeDuration) {
+			elapsed += Time.deltaTime;
 			// Different periods on x and y give a wobble instead of a straight-line jitter; 0.15
 			// units at most on each axis.
-			float dx = intensity * Mathf.Sin (2 * Mathf.PI * timeToFly / periodX);
-			float dy = intensity * Mathf.Cos (2 * Mathf.PI * timeToFly / periodY);
+			float dx = intensity * Mathf.Sin (2 * Mathf.PI * elapsed / periodX);
+			float dy = intensity * Mathf.Cos (2 * Mathf.PI * elapsed / periodY);
 			newPos.x = originalPos.x + dx;
 			newPos.y = originalPos.y + dy;
 			// This writes world position while the restore writes local position; the two only

@@ -28,7 +28,7 @@ public class ColorChanger : MonoBehaviour {
 	private static Color[] colors = {lightBlue, lightMagenta,  lightOrange, lightGreen};
 	private static Color GAME_OVER_COLOR = new Color (0.8f, 0.3f, 0.3f);
 
-	private void SetRandomColor() {
+	private void NextColor() {
 		// The cycle advances in order, not at random.
 		tc++;
 		if (tc >= colors.Length) {
@@ -57,7 +57,7 @@ public class ColorChanger : MonoBehaviour {
 			c = Color.Lerp(c, colors[tc], Time.deltaTime / changeColorInSeconds);
 			float a = 0.1f;
 			if (Mathf.Abs (c.r - colors [tc].r) < a && Mathf.Abs (c.g - colors [tc].g) < a && Mathf.Abs (c.b - colors [tc].b) < a) {
-				SetRandomColor ();
+				NextColor ();
 			}
 		}
 		GetComponent<SpriteRenderer> ().color = c;

@@ -38,20 +38,20 @@ public class ColorPerPixelDetectionWithRotation : MonoBehaviour
         // Extents are half-sizes, so the box spans pivot plus or minus width and height.
         float width = sprite.bounds.extents.x * transform.localScale.x;
         float height = sprite.bounds.extents.y * transform.localScale.y;
-        Vector3 topLeftCorner = transform.position;
+        Vector3 pivot = transform.position;
 
         Vector3 playerPosition = new Vector3(player.transform.position.x, player.transform.position.y, 0);
         // Undo the obstacle's rotation on the player's point so the box test and texture lookup
         // below can work in unrotated, axis-aligned space.
-        Vector3 transformedPlayerPos = RotateAround(playerPosition, topLeftCorner, Quaternion.Inverse(transform.rotation));
+        Vector3 transformedPlayerPos = RotateAround(playerPosition, pivot, Quaternion.Inverse(transform.rotation));
 
-        if (topLeftCorner.y - height < transformedPlayerPos.y && topLeftCorner.y + height > transformedPlayerPos.y
-            && topLeftCorner.x - width < transformedPlayerPos.x && topLeftCorner.x + width > transformedPlayerPos.x)
+        if (pivot.y - height < transformedPlayerPos.y && pivot.y + height > transformedPlayerPos.y
+            && pivot.x - width < transformedPlayerPos.x && pivot.x + width > transformedPlayerPos.x)
         {
             // Maps the point to 0..1 across the box; e.g. width 2, x one unit left of the pivot
             // gives (-1+2)/4 = 0.25.
-            float texturePartX = (transformedPlayerPos.x - topLeftCorner.x + width) / (2 * width);
-            float texturePartY = (transformedPlayerPos.y - topLeftCorner.y + height) / (2 * height);
+            float texturePartX = (transformedPlayerPos.x - pivot.x + width) / (2 * width);
+            float texturePartY = (transformedPlayerPos.y - pivot.y + height) / (2 * height);
 
             int pixelX = (int)(texturePartX * texture.width);
             int pixelY = (int)(texturePartY * texture.height);
@@ -67,10 +67,10 @@ public class ColorPerPixelDetectionWithRotation : MonoBehaviour
         return false;
     }
 
-    Vector3 RotateAround(Vector3 point, Vector3 pivot, Quaternion angle)
+    Vector3 RotateAround(Vector3 point, Vector3 pivot, Quaternion rotation)
     {
         Vector3 dir = point - pivot;
-        dir = angle * dir;
+        dir = rotation * dir;
         dir = dir + pivot;
         return dir;
     }

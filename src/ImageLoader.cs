@@ -76,7 +76,7 @@ public class ImageLoader {
 	/// Loads the downloaded image from the WWW object and caches it locally to disk.
 	/// </summary>
 	void LoadHouseAdImage() {
-		var uri = GetFilePath();
+		var path = GetFilePath();
 		var www = imagewww;
 		imagewww = null;
 		
@@ -84,7 +84,7 @@ public class ImageLoader {
 		// handled once. Otherwise the body overwrites the cached copy; the reload below then
 		// checks decodability.
 		if (string.IsNullOrEmpty(www.error) && 1000 <= www.bytes.Length) {
-			File.WriteAllBytes(uri, www.bytes);
+			File.WriteAllBytes(path, www.bytes);
 			
 			// Re-run the load process as a cached image on disk now
 			LoadHouseAdImageFromFileOrStartDownloadingFromServer();

@@ -161,20 +161,20 @@ public class TrackingEngine {
 	}
 
 	/// <summary>
-	/// num 0 breaks the streak, 1 starts it at 1, and any other value extends the current period
-	/// streak by one.
+	/// challengeDay 0 breaks the streak, 1 starts it at 1, and any other value extends the current
+	/// period streak by one.
 	/// </summary>
-	public void DailyChallengeCompleted(int num){
+	public void DailyChallengeCompleted(int challengeDay){
 		var t = trackedItems [TrackingEngine.TItems.DAILY_CHALLENGE_IN_A_ROW];
 
-		if (num == 0) {
+		if (challengeDay == 0) {
 			t.LastPeriod = 0;
 			return;
 		} 
 
         t.Total++;
         t.LastGame = 1;
-        t.LastPeriod = num == 1 ? 1 : (t.LastPeriod + 1);
+        t.LastPeriod = challengeDay == 1 ? 1 : (t.LastPeriod + 1);
 
         UpdateTI (TItems.DAILY_CHALLENGE, 1);
 	}

@@ -71,13 +71,13 @@ public class DESEncryption : IEncryption
 			var cipherBytes = Convert.FromBase64String(cipherText);
 			using (var memoryStream = new System.IO.MemoryStream(cipherBytes))
 			{
-				var symmetricKey = new DESCryptoServiceProvider();
+				var cryptoServiceProvider = new DESCryptoServiceProvider();
 				var iv = new byte[8];
 				// Reads back the 8-byte IV that Encrypt placed first.
 				memoryStream.Read(iv, 0, iv.Length);
 				var keyDevlieryMechanism1 = new Rfc2898DeriveBytes(password, iv, Iterations);
 				var key = keyDevlieryMechanism1.GetBytes(8);
-				using (var cryptoStream = new CryptoStream(memoryStream, symmetricKey.CreateDecryptor(key, iv), CryptoStreamMode.Read))
+				using (var cryptoStream = new CryptoStream(memoryStream, cryptoServiceProvider.CreateDecryptor(key, iv), CryptoStreamMode.Read))
 				using (var reader = new System.IO.StreamReader(cryptoStream))
 				{
 					plainText = reader.ReadToEnd();
@@ -113,9 +113,9 @@ public static class SecurePlayerPrefs
 		var encryption = new DESEncryption();
 		// Keys are stored as 32-character uppercase MD5 hex, not under their readable name.
 		string newKey = GenerateMD5(key);
-		string plainText = encryption.Encrypt(value, new string(pass));
+		string cipherText = encryption.Encrypt(value, new string(pass));
 
-		PlayerPrefs.SetString(newKey, plainText);
+		PlayerPrefs.SetString(newKey, cipherText);
 	}
 
 	public static string GetString(string key)
@@ -218,8 +218,8 @@ public static class SecurePlayerPrefs
 	private static string GenerateMD5(string text)
 	{
 		MD5CryptoServiceProvider cryptoServiceProvider = new MD5CryptoServiceProvider();
-		byte[] toEncrypt = Encoding.UTF8.GetBytes(text);
-		byte[] hashed = cryptoServiceProvider.ComputeHash(toEncrypt);
+		byte[] textBytes = Encoding.UTF8.GetBytes(text);
+		byte[] hashed = cryptoServiceProvider.ComputeHash(textBytes);
 		StringBuilder result = new StringBuilder();
 		for (int i = 0; i < hashed.Length; i++)
 		{
