@@ -10,7 +10,7 @@ public class CollectableColorPerPixelDetection : MonoBehaviour {
 	private CollectableController cc;
 
 	private float scale = -1;
-	private float r = -1;
+	private float radius = -1;
 
 	public void Awake () {
 		player = GameObject.FindGameObjectWithTag ("Player");
@@ -27,7 +27,7 @@ public class CollectableColorPerPixelDetection : MonoBehaviour {
 		if (scale == -1 || transform.localScale.x != scale) {
 			Init ();
 		}
-		if (CalcDist() < r) {
+		if (CalcDist() < radius) {
 			Collect ();
 		}
 	}
@@ -37,7 +37,7 @@ public class CollectableColorPerPixelDetection : MonoBehaviour {
 		float ex = sprite.bounds.extents.x * transform.localScale.x;
 		float ey = sprite.bounds.extents.y * transform.localScale.y;
 		// Radius is half the scaled sprite diagonal; for example, 3 by 4 extents give 5.
-		r = Mathf.Sqrt (ex * ex + ey * ey);
+		radius = Mathf.Sqrt (ex * ex + ey * ey);
 	}
 
 	private float CalcDist() {

@@ -24,20 +24,20 @@ public class ColorChanger : MonoBehaviour {
 	public static Color c = DEFAULT_COLOR;
 
 	private float changeColorInSeconds = 15;
-	private int tc = 1;
+	private int targetColorIndex = 1;
 	private static Color[] colors = {lightBlue, lightMagenta,  lightOrange, lightGreen};
 	private static Color GAME_OVER_COLOR = new Color (0.8f, 0.3f, 0.3f);
 
 	private void NextColor() {
 		// The cycle advances in order, not at random.
-		tc++;
-		if (tc >= colors.Length) {
-			tc = 0;
+		targetColorIndex++;
+		if (targetColorIndex >= colors.Length) {
+			targetColorIndex = 0;
 		}
 	}
 
 	public void ResetColor() {
-		tc = 1;
+		targetColorIndex = 1;
 		c = DEFAULT_COLOR;
 		GetComponent<SpriteRenderer> ().color = c;
 	}
@@ -54,9 +54,9 @@ public class ColorChanger : MonoBehaviour {
 		} else {
 			// Easing covers a fraction dt/15 of the remaining gap each frame, which is why a 0.1
 			// tolerance per channel is used to move to the next colour.
-			c = Color.Lerp(c, colors[tc], Time.deltaTime / changeColorInSeconds);
-			float a = 0.1f;
-			if (Mathf.Abs (c.r - colors [tc].r) < a && Mathf.Abs (c.g - colors [tc].g) < a && Mathf.Abs (c.b - colors [tc].b) < a) {
+			c = Color.Lerp(c, colors[targetColorIndex], Time.deltaTime / changeColorInSeconds);
+			float tolerance = 0.1f;
+			if (Mathf.Abs (c.r - colors [targetColorIndex].r) < tolerance && Mathf.Abs (c.g - colors [targetColorIndex].g) < tolerance && Mathf.Abs (c.b - colors [targetColorIndex].b) < tolerance) {
 				NextColor ();
 			}
 		}

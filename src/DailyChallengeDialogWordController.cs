@@ -42,12 +42,12 @@ public class DailyChallengeDialogWordController : MonoBehaviour {
     /// </summary>
     public void InitWord()
     {
-        char[] w = cc.NextWord();
+        char[] word = cc.NextWord();
 
         DisableAll();
 
         GameObject[] array = null;
-        switch (w.Length)
+        switch (word.Length)
         {
             case 3:
                 array = three;
@@ -68,14 +68,14 @@ public class DailyChallengeDialogWordController : MonoBehaviour {
             // progress 2 on a five-letter word, slots 0 and 1 show as found.
             for (int n = 0; n < array.Length; n++)
             {
-                DailyChallengeDialogCharFoundController dcdccf = array[n].GetComponent<DailyChallengeDialogCharFoundController>();
-                dcdccf.SetFound(n < cc.GetCharProgress());
-                dcdccf.SetChar(w[n]);
+                DailyChallengeDialogCharFoundController charSlot = array[n].GetComponent<DailyChallengeDialogCharFoundController>();
+                charSlot.SetFound(n < cc.GetCharProgress());
+                charSlot.SetChar(word[n]);
             }
         }
         else
         {
-            Debug.LogError("WORD LENGTH OF " + w.Length + " NOT SUPPORTED FOR DAILY CHALLENGE!!!");
+            Debug.LogError("WORD LENGTH OF " + word.Length + " NOT SUPPORTED FOR DAILY CHALLENGE!!!");
         }
     }
 }

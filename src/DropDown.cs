@@ -132,18 +132,18 @@ public class DropDown : MonoBehaviour {
 
     private void ShowLetterCollected()
     {
-        char[] s = cc.NextWord();
+        char[] word = cc.NextWord();
         if (chars == null)
         {
-            MonoBehaviour.print("next word: " + new string(s));
-            chars = new CollectableCharactersController[s.Length];
+            MonoBehaviour.print("next word: " + new string(word));
+            chars = new CollectableCharactersController[word.Length];
             // Centers the row on zero: for 5 letters at 0.8 spacing the first tile sits at -1.6
             // and the last at 1.6.
-            float xloc = -(s.Length * dx) / 2f + dx / 2f;
+            float xloc = -(word.Length * dx) / 2f + dx / 2f;
             for (int n = 0; n < chars.Length; n++)
             {
                 chars[n] = Controller.c.GetCache().GetObject("PROG_CHAR").GetComponent<CollectableCharactersController>();
-                chars[n].SetChar(s[n]);
+                chars[n].SetChar(word[n]);
                 // Parenting to the banner makes the tiles move down and up with it.
                 chars[n].transform.parent = transform;
                 chars[n].transform.localPosition = new Vector3(xloc, 0, 0);

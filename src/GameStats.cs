@@ -44,10 +44,10 @@ public class GameStats
 
        // If no time is stored, the default is 100 days ago, so the free diamond is available.
        lastFreeVideoDimondsTime = DateTime.Now.AddDays(-100);
-       string lfvdts = SecurePlayerPrefs.GetString(LAST_FREE_VIDEO_DIAMONDS_TIME, string.Empty);
-       if (0 < lfvdts.Trim().Length) {
+       string storedTime = SecurePlayerPrefs.GetString(LAST_FREE_VIDEO_DIAMONDS_TIME, string.Empty);
+       if (0 < storedTime.Trim().Length) {
            // The stored time is cut to its date, so the check counts from that midnight.
-           lastFreeVideoDimondsTime = DateTime.FromBinary(Convert.ToInt64(lfvdts)).Date;
+           lastFreeVideoDimondsTime = DateTime.FromBinary(Convert.ToInt64(storedTime)).Date;
        }
        TimeSpan ts = DateTime.Now - lastFreeVideoDimondsTime;
        // ts.Days is above 0 only after at least 24 h since that midnight. Collecting at 23:00

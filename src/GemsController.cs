@@ -71,10 +71,10 @@ public class GemsController{
 	}
 
 	private bool CreateGemWithProb(float prob, float dist) {
-		bool b = UnityEngine.Random.value < (prob * probFactor);
-		if (b) {
+		bool hasGem = UnityEngine.Random.value < (prob * probFactor);
+		if (hasGem) {
 			lastGemDistance = dist;
 		}
-		return b;
+		return hasGem;
 	}
 }

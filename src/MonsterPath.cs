@@ -144,9 +144,9 @@ public class MonsterPath : MonoBehaviour
 
    private MovingObject[] CreateClueDots(int count) {
       dots = new MovingObject[count];
-      float df = pathLength / count;
+      float spacing = pathLength / count;
       for (int i = 0; i < dots.Length; i++) {
-         dots [i] = CreateClueDotForOffset(i * df);
+         dots [i] = CreateClueDotForOffset(i * spacing);
       }
       return dots;
    }
@@ -158,18 +158,18 @@ public class MonsterPath : MonoBehaviour
          // corner when offsets are looked up.
          int prevWaypoint = nextWaypoint == 0 ? waypoints.Length - 1 : nextWaypoint - 1;
          int realPrevCorner = prevWaypoint == waypoints.Length - 1 ? corners.Length - 1 : prevWaypoint;
-         var aVector = waypoints [nextWaypoint] - waypoints[prevWaypoint];
+         var segment = waypoints [nextWaypoint] - waypoints[prevWaypoint];
          float delta = offset - corners[realPrevCorner].startAtOffset;
          // Places the dot on the segment at its distance past the previous corner.
-         Vector3 newPos = waypoints [prevWaypoint] + aVector.normalized * delta;
+         Vector3 newPos = waypoints [prevWaypoint] + segment.normalized * delta;
          return CreateClueDot (nextWaypoint, newPos);
       } 
       else {
          // On an open path, dots start at the first corner and are delayed in time instead of
          // placed.
-         MovingObject no = CreateClueDot (0, waypoints [0]);
-         no.delayTime = offset / speed;
-         return no;
+         MovingObject dot = CreateClueDot (0, waypoints [0]);
+         dot.delayTime = offset / speed;
+         return dot;
       }
    }
 

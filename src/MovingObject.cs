@@ -8,7 +8,7 @@ public class MovingObject : MonoBehaviour
    [SerializeField]
    private bool isClosed;
    public int nextPoint;
-   private Sequence s;
+   private Sequence sequence;
    public float delayTime;
 
    /// <summary>
@@ -45,22 +45,22 @@ public class MovingObject : MonoBehaviour
 	private void RunAnim(bool isPathSmooth, float time)
    {
       // The sequence is built once and restarted later, not rebuilt.
-      if (s == null) {
+      if (sequence == null) {
           CreateSequence (isPathSmooth, time);
       }
       else {
-          s.Restart();
+          sequence.Restart();
       }
-      s.Play();
+      sequence.Play();
    }
 
    private void CreateSequence(bool isPathSmooth, float time) {
       PathType pt = isPathSmooth ? PathType.CatmullRom : PathType.Linear;
-      s = DOTween.Sequence();
-      s.Append(transform.DOLocalPath(waypoints, time, pt, PathMode.TopDown2D, 5, Color.grey).SetEase(Ease.Linear));
+      sequence = DOTween.Sequence();
+      sequence.Append(transform.DOLocalPath(waypoints, time, pt, PathMode.TopDown2D, 5, Color.grey).SetEase(Ease.Linear));
       // -1 loops forever. Turning off auto-kill keeps the sequence alive so Restart can reuse it.
-      s.SetLoops(-1);
-      s.SetAutoKill(false);
+      sequence.SetLoops(-1);
+      sequence.SetAutoKill(false);
    }
 
    /// <summary>

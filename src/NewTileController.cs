@@ -3,7 +3,7 @@ using UnityEngine;
 public class NewTileController  {
 
 	private Cache cache;
-	private string lt, llt;
+	private string lastTile, tileBeforeLast;
 	public string[] tiles = {"TILE_3","MTILE_1","TILE_6","TILE_30","MTILE_5","TILE_31","MTILE_27","TILE_32",
 		"TILE_15","TILE_16","MTILE_2","TILE_9","MTILE_6","TILE_8","MTILE_3","TILE_14","MTILE_9",
 		 "TILE_10","MTILE_7","TILE_4","MTILE_4","TILE_2","MTILE_11","TILE_7","MTILE_8","TILE_17",
@@ -30,13 +30,13 @@ public class NewTileController  {
 	}
 
 	public GameObject GetNextTile(){
-		string s;
+		string tile;
 		// Retries until the tile differs from the last two dealt, so Level must be at least 2 or
 		// this can loop forever.
-		for(s=GetRandomTile();s.Equals(lt) || s.Equals(llt);s=GetRandomTile());
-		llt = lt;
-		lt = s;
-		return cache.GetObject (s);
+		for(tile=GetRandomTile();tile.Equals(lastTile) || tile.Equals(tileBeforeLast);tile=GetRandomTile());
+		tileBeforeLast = lastTile;
+		lastTile = tile;
+		return cache.GetObject (tile);
 	}
 
 	public string TileAt(int pos){

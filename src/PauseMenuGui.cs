@@ -86,10 +86,10 @@ public class PauseMenuGui : MonoBehaviour {
 
 	private bool isNotInit = true;
 	private float hideSpeed = 3.0f;
-	private float outyr;
-	private float outyb;
-	private float inyr;
-	private float inyb;
+	private float barOutY;
+	private float iconsOutY;
+	private float barInY;
+	private float iconsInY;
 	private bool isHiding = false;
 	private DateTime lastLBTime = new DateTime();
 	private bool isFBInitializing;
@@ -143,14 +143,14 @@ public class PauseMenuGui : MonoBehaviour {
 		// In scalable mode every rect and style is rebuilt when the screen size changes, so the
 		// layout follows it. This also puts every rect back at its shown position before the slide
 		// step below.
-		if (isNotInit || (c.isScalableMode && (outyr != Screen.height || bgRect.width != Screen.width))) {
+		if (isNotInit || (c.isScalableMode && (barOutY != Screen.height || bgRect.width != Screen.width))) {
 			isNotInit = false;
 			Init ();
 		}
-		// outyr - inyr equals ySize, so everything moves hideSpeed bar heights per second.
+		// barOutY - barInY equals ySize, so everything moves hideSpeed bar heights per second.
 		// Example: a 1000 px tall screen gives ySize 100 and 300 px/s, so a full slide takes about
 		// a third of a second.
-		float d = Time.deltaTime * hideSpeed * (outyr - inyr);
+		float d = Time.deltaTime * hideSpeed * (barOutY - barInY);
 
 		RecalcFreeStuffVideoButtonPos (d);
 		// Drawn before its position update, so the house-ad tile shows the previous frame's
@@ -193,24 +193,24 @@ public class PauseMenuGui : MonoBehaviour {
 	/// bSep below the bar top throughout. Larger y is further down, so hiding adds delta.
 	/// </summary>
 	private void RecalcBottomMenuPos(float delta) {
-		float y1 = bgRect.y;
-		float y2 = settingsButtonRect.y;
+		float barY = bgRect.y;
+		float iconsY = settingsButtonRect.y;
 
 		if (isHiding) {
-			y1 = Mathf.Min (y1 + delta, outyr);
-			y2 = Mathf.Min (y2 + delta, outyb);
+			barY = Mathf.Min (barY + delta, barOutY);
+			iconsY = Mathf.Min (iconsY + delta, iconsOutY);
 		} else {
-			y1 = Mathf.Max (y1 - delta, inyr);
-			y2 = Mathf.Max (y2 - delta, inyb);
+			barY = Mathf.Max (barY - delta, barInY);
+			iconsY = Mathf.Max (iconsY - delta, iconsInY);
 		}
-		bgRect.y = y1;
-		settingsButtonRect.y = y2;
-		leaderboardButtonRect.y = y2;
-		dcRect.y = y2;
-		missionsRect.y = y2;
-		storeButtonRect.y = y2;
-		fbButtonRect.y = y2;
-		infoButtonRect.y = y2;
+		bgRect.y = barY;
+		settingsButtonRect.y = iconsY;
+		leaderboardButtonRect.y = iconsY;
+		dcRect.y = iconsY;
+		missionsRect.y = iconsY;
+		storeButtonRect.y = iconsY;
+		fbButtonRect.y = iconsY;
+		infoButtonRect.y = iconsY;
 	}
 
 	private void RecalcHouseAdsButtonPos(float delta) {
@@ -271,13 +271,13 @@ public class PauseMenuGui : MonoBehaviour {
 		float bSep = ySize * 0.2f;
 		float rSep = ySize * 0.15f;
 
-		outyr = Screen.height;
-		outyb = Screen.height + bSep;
-		inyr = Screen.height - ySize;
-		inyb = Screen.height - ySize + bSep;
+		barOutY = Screen.height;
+		iconsOutY = Screen.height + bSep;
+		barInY = Screen.height - ySize;
+		iconsInY = Screen.height - ySize + bSep;
 
-		bgRect = new Rect(0.0f, inyr, Screen.width, ySize);
-		settingsButtonRect = new Rect(bSep, inyb, bSize, bSize);
+		bgRect = new Rect(0.0f, barInY, Screen.width, ySize);
+		settingsButtonRect = new Rect(bSep, iconsInY, bSize, bSize);
 
 		// The left group sits at fixed steps of bSize + bSep, so the store slot stays reserved
 		// even when the store icon isn't drawn.
@@ -650,10 +650,10 @@ public class PauseMenuGui : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The exact comparison holds because the bar position is clamped to exactly outyr.
+	/// The exact comparison holds because the bar position is clamped to exactly barOutY.
 	/// </summary>
 	public bool MustDeactivate() {
-		return bgRect.y == outyr;
+		return bgRect.y == barOutY;
 	}
 
 	/// <summary>

@@ -1,23 +1,23 @@
 using UnityEngine;
 
 public class PlayerAuraController : MonoBehaviour {
-    private Color c;
+    private Color auraColor;
     private float ctime;
     private float maxScale = 2f;
     private float cscale = 1f;
     private bool up = true;
-    private float lt = 1f;
+    private float pulseSpeed = 1f;
 
     // Use this for initialization
     public void Start () {
-        c = PlayerColor.color;
-        GetComponent<SpriteRenderer>().color = c;
+        auraColor = PlayerColor.color;
+        GetComponent<SpriteRenderer>().color = auraColor;
     }
     
     // Update is called once per frame
     void Update () {
-        // With lt at 1, ctime runs from 0 to 1 over one second.
-        ctime += Time.deltaTime * lt;
+        // With pulseSpeed at 1, ctime runs from 0 to 1 over one second.
+        ctime += Time.deltaTime * pulseSpeed;
 
         float newAlpha = 1f;
         if (up) {
@@ -38,15 +38,15 @@ public class PlayerAuraController : MonoBehaviour {
             }
         }
         transform.localScale = new Vector3(cscale, cscale, 1f);
-        c.a = newAlpha;
-        GetComponent<SpriteRenderer>().color = c;
+        auraColor.a = newAlpha;
+        GetComponent<SpriteRenderer>().color = auraColor;
     }
 
     /// <summary>
     /// Call after PlayerColor.color changes. Start reads it only once.
     /// </summary>
     public void UpdateColor() {
-        c = PlayerColor.color;
-        GetComponent<SpriteRenderer>().color = c;
+        auraColor = PlayerColor.color;
+        GetComponent<SpriteRenderer>().color = auraColor;
     }
 }

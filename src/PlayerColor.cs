@@ -22,9 +22,9 @@ public class PlayerColor : MonoBehaviour
     {
         // Rounding gives the end indices half the weight: with four colours, 0 and 3 each come up
         // about 1/6, 1 and 2 about 1/3.
-        var num = (int) Mathf.Round(Random.value * (colors.Length - 1));
-        color = colors[num];
-        playerSprite.sprite = playerSprites[num];
+        var index = (int) Mathf.Round(Random.value * (colors.Length - 1));
+        color = colors[index];
+        playerSprite.sprite = playerSprites[index];
 
         if (!Special.s.isSpecial)
             GetComponent<SpriteRenderer>().color = color;

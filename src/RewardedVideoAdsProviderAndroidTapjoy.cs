@@ -7,7 +7,7 @@ using TapjoyUnity;
 /// </summary>
 public class RewardedVideoAdsProviderAndroidTapjoy : RewardedVideoAdsProvider {
   const string TAPJOY_REWARDED_VIDEO_PROB = "tapjoyRewardedVideoProb";
-  TJPlacement p;
+  TJPlacement continueGamePlacement;
   Controller controller;
   RewardedVideoAdsController videoAdsController;
   float prob = 1f;
@@ -41,7 +41,7 @@ public class RewardedVideoAdsProviderAndroidTapjoy : RewardedVideoAdsProvider {
   }
   
   public void Init() {
-    p = TJPlacement.CreatePlacement("ContinueGame");
+    continueGamePlacement = TJPlacement.CreatePlacement("ContinueGame");
     // These are static SDK events, so every Init call adds one more set of handlers.
     TJPlacement.OnRequestSuccess += HandlePlacementRequestSuccess;
     TJPlacement.OnRequestFailure += HandlePlacementRequestFailure;
@@ -128,7 +128,7 @@ public class RewardedVideoAdsProviderAndroidTapjoy : RewardedVideoAdsProvider {
       // new content.
       isAdCached = false;
       isVideoPlaying = true;
-      p.ShowContent();
+      continueGamePlacement.ShowContent();
     }
   }
   
@@ -144,9 +144,9 @@ public class RewardedVideoAdsProviderAndroidTapjoy : RewardedVideoAdsProvider {
     // Allows one request in flight at a time, none before connecting, and none while content is
     // ready.
     if (isConnected && !isCaching && !isAdCached) {
-        Debug.Log("TAPJOY REQUEST CONTENT, is ready: " + p.IsContentReady());
+        Debug.Log("TAPJOY REQUEST CONTENT, is ready: " + continueGamePlacement.IsContentReady());
         isCaching = true;
-        p.RequestContent();
+        continueGamePlacement.RequestContent();
     }
   }
 

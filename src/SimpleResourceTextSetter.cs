@@ -16,7 +16,7 @@ public class SimpleResourceTextSetter : MonoBehaviour
     public void Start()
     {
         var pi = typeof(Texts).GetProperty(textToSet);
-        var sb = gameObject.GetComponent<Text>();
-        sb.text = pi.GetValue(null) + (colonAtTheEnd ? ":" : string.Empty);
+        var label = gameObject.GetComponent<Text>();
+        label.text = pi.GetValue(null) + (colonAtTheEnd ? ":" : string.Empty);
     }
 }

@@ -233,8 +233,8 @@ public class TrackingEngine {
 		}
 	}
 
-	private void ResetTrackingInfo(TItems tin){
-		var t = trackedItems [tin];
+	private void ResetTrackingInfo(TItems item){
+		var t = trackedItems [item];
 		t.Total = 0;
 		t.LastGame = 0;
 		t.LastPeriod = 0;
@@ -255,8 +255,8 @@ public class TrackingEngine {
 		}
 	}
 
-	private void UpdateTI(TItems tin, int ammount = 1){
-		var t = trackedItems [tin];
+	private void UpdateTI(TItems item, int ammount = 1){
+		var t = trackedItems [item];
 		t.Total += ammount;
 		t.LastGame += ammount;
 		t.LastPeriod += ammount;

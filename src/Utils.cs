@@ -35,9 +35,9 @@ public class DESEncryption : IEncryption
 		cryptoServiceProvider.GenerateIV();
 		// The IV also serves as the key-derivation salt. Decryption rebuilds the same 8-byte key
 		// from the IV at the front of the data.
-		var keyDevlieryMechanism = new Rfc2898DeriveBytes(password, cryptoServiceProvider.IV, Iterations);
+		var keyDerivation = new Rfc2898DeriveBytes(password, cryptoServiceProvider.IV, Iterations);
 
-		byte[] key = keyDevlieryMechanism.GetBytes(8);
+		byte[] key = keyDerivation.GetBytes(8);
 
 		using (var memoryStream = new System.IO.MemoryStream())
 		{
@@ -75,8 +75,8 @@ public class DESEncryption : IEncryption
 				var iv = new byte[8];
 				// Reads back the 8-byte IV that Encrypt placed first.
 				memoryStream.Read(iv, 0, iv.Length);
-				var keyDevlieryMechanism1 = new Rfc2898DeriveBytes(password, iv, Iterations);
-				var key = keyDevlieryMechanism1.GetBytes(8);
+				var keyDerivation = new Rfc2898DeriveBytes(password, iv, Iterations);
+				var key = keyDerivation.GetBytes(8);
 				using (var cryptoStream = new CryptoStream(memoryStream, cryptoServiceProvider.CreateDecryptor(key, iv), CryptoStreamMode.Read))
 				using (var reader = new System.IO.StreamReader(cryptoStream))
 				{
