@@ -51,7 +51,7 @@ public class AdsBalancerAndroid : AdsProvider {
 		admob = new AdMobAndroid();
         // An object tagged DRAVODEX_ADS carrying DravodexAds must exist when the balancer is
         // built, or this line throws.
-        dravodex = GameObject.FindGameObjectWithTag("DRAVODEX_ADS").GetComponent<DravodexAds>();
+        dravodex = GameObject.FindGameObjectWithTag(Tags.DRAVODEX_ADS).GetComponent<DravodexAds>();
 		
 		currEntryAdProvider = leadbolt;
 		currInterstitialAdProvider = admob;
@@ -100,8 +100,8 @@ public class AdsBalancerAndroid : AdsProvider {
         dravodexIntProb = node["inter"]["nn"].AsFloat;
 		// The GameController-tagged object must carry both AdsController and
 		// RewardedVideoAdsController.
-		GameObject.FindGameObjectWithTag("GameController").GetComponent<AdsController>().gameOverGUI.SetGameOverAdsProps(node["goprop"]["goaprob"].AsFloat, node["goprop"]["goaafter"].AsFloat);
-		GameObject.FindGameObjectWithTag("GameController").GetComponent<RewardedVideoAdsController>().SetRewardedVideoPrefs(node["rewvid"]);
+		GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<AdsController>().gameOverGUI.SetGameOverAdsProps(node["goprop"]["goaprob"].AsFloat, node["goprop"]["goaafter"].AsFloat);
+		GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<RewardedVideoAdsController>().SetRewardedVideoPrefs(node["rewvid"]);
 
 		// Weights are normalized before saving, so the stored weights already sum to 1 per slot.
 		NormalizeProb();

@@ -53,7 +53,7 @@ public class AdsBalancerIOS : AdsProvider {
 		admob = new AdMobIOS ();
 		// Needs a scene object tagged DRAVODEX_ADS with a DravodexAds component.
 		// FindGameObjectWithTag returns null when none exists, so the constructor would throw.
-		dravodex = GameObject.FindGameObjectWithTag ("DRAVODEX_ADS").GetComponent<DravodexAds> ();
+		dravodex = GameObject.FindGameObjectWithTag (Tags.DRAVODEX_ADS).GetComponent<DravodexAds> ();
 				
 		// The interstitial provider stays AdMob until LoadInterstitialAd or
 		// ShowAlternativeInterstitialAd draws a new one.
@@ -105,10 +105,10 @@ public class AdsBalancerIOS : AdsProvider {
 		admobBannerProb = node["banner"]["am"].AsFloat;
 		dravodexEntryProb = node["entry"]["nn"].AsFloat;
 		dravodexIntProb = node["inter"]["nn"].AsFloat;
-		GameObject.FindGameObjectWithTag ("GameController").GetComponent<AdsController> ().gameOverGUI.SetGameOverAdsProps (node ["goprop"] ["goaprob"].AsFloat, node ["goprop"] ["goaafter"].AsFloat);
+		GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<AdsController> ().gameOverGUI.SetGameOverAdsProps (node ["goprop"] ["goaprob"].AsFloat, node ["goprop"] ["goaafter"].AsFloat);
 		
 		// set Rewarded Video Ads prefs
-		GameObject.FindGameObjectWithTag ("GameController").GetComponent<RewardedVideoAdsController> ().SetRewardedVideoPrefs (node ["rewvid"]);
+		GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<RewardedVideoAdsController> ().SetRewardedVideoPrefs (node ["rewvid"]);
 		
 		// Weights are normalized before saving, so stored values already sum to 1 per slot.
 		NormalizeProb ();

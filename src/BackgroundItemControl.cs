@@ -22,8 +22,8 @@ public class BackgroundItemControl : MonoBehaviour {
 
 	public void Awake () {
 		camera = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<Camera> ();
-		c = GameObject.FindGameObjectWithTag ("GameController").GetComponent<Controller> ();
-		pc = GameObject.FindGameObjectWithTag ("Player").GetComponent<PlayerController> ();
+		c = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Controller> ();
+		pc = GameObject.FindGameObjectWithTag (Tags.PLAYER).GetComponent<PlayerController> ();
 	}
 		
 	void Update () {

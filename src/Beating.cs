@@ -16,7 +16,7 @@ public class Beating : MonoBehaviour {
 
 	private void Awake() {
 		currentScale = new Vector3 (minScale, minScale, 1f);
-		c = GameObject.FindGameObjectWithTag ("GameController").GetComponent<Controller> ();
+		c = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Controller> ();
 		transform.localScale = currentScale;
 	}
 

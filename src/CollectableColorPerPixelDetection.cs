@@ -13,7 +13,7 @@ public class CollectableColorPerPixelDetection : MonoBehaviour {
 	private float radius = -1;
 
 	public void Awake () {
-		player = GameObject.FindGameObjectWithTag ("Player");
+		player = GameObject.FindGameObjectWithTag (Tags.PLAYER);
 		sprite = GetComponent<SpriteRenderer> ().sprite;
 	}
 
@@ -54,7 +54,7 @@ public class CollectableColorPerPixelDetection : MonoBehaviour {
 	private bool CheckNoPlayer()
 	{
 		if (null == player) {
-			player = GameObject.FindGameObjectWithTag ("Player");
+			player = GameObject.FindGameObjectWithTag (Tags.PLAYER);
 		}
 		return null == player;
 	}

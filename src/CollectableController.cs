@@ -15,8 +15,8 @@ public class CollectableController : MonoBehaviour
 
 	public void Awake ()
 	{
-		cache = GameObject.FindGameObjectWithTag ("GameController").GetComponent<Cache> ();
-		gc = GameObject.FindGameObjectWithTag ("GameController").GetComponent<Controller> ();
+		cache = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Cache> ();
+		gc = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Controller> ();
 	}
 
 	public void ClearCollectable() 
@@ -43,7 +43,7 @@ public class CollectableController : MonoBehaviour
 
 	public void AddChar(char c) 
 	{
-		collectable = cache.GetObject ("CHAR");
+		collectable = cache.GetObject (Tags.CHAR);
 		collectable.transform.parent = transform;
 		ccc = collectable.GetComponent<CollectableCharactersController> ();
 		ccc.GetCCPPD().SetCollectableController (this);
@@ -56,7 +56,7 @@ public class CollectableController : MonoBehaviour
 		// The tag is read before ClearCollectable because collectable is null afterwards.
 		gc.analytics.LogEvent ("Collectible", "collected_" + collectable.tag, collectable.tag, 0);
 		switch (collectable.tag) {
-		case "CHAR":
+		case Tags.CHAR:
 			gc.DCCharCollected (ccc.GetChar ());
 			break;
 		default:

@@ -8,7 +8,7 @@ public class CollectibleGenerator {
 	private const float FIRST_DISTANCE = 30;
 	private const float MIN_DISTANCE = 60;
 	private float lastPos = 0;
-	private string[] collectibles = { "SHIELD", "WINGS", "SLOWER", "SCORE_X2" };
+	private string[] collectibles = { Tags.SHIELD, Tags.WINGS, Tags.SNAIL, Tags.SCORE_X2 };
 
 	private int lastChosen = -1;
 

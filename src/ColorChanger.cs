@@ -43,7 +43,7 @@ public class ColorChanger : MonoBehaviour {
 	}
 
 	public void Awake () {
-		pc = GameObject.FindGameObjectWithTag ("Player").GetComponent<PlayerController> ();
+		pc = GameObject.FindGameObjectWithTag (Tags.PLAYER).GetComponent<PlayerController> ();
 		GetComponent<SpriteRenderer> ().color = c;
 	}
 	

@@ -12,8 +12,8 @@ public class ColorPerPixelDetection : MonoBehaviour {
 	private Texture2D texture;
 
 	private void Awake () {
-		c = GameObject.FindGameObjectWithTag ("GameController").GetComponent<Controller> ();
-		player = GameObject.FindGameObjectWithTag ("Player");
+		c = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Controller> ();
+		player = GameObject.FindGameObjectWithTag (Tags.PLAYER);
 		sprite = GetComponent<SpriteRenderer> ().sprite;
 		texture = sprite.texture;
 	}
@@ -67,7 +67,7 @@ public class ColorPerPixelDetection : MonoBehaviour {
 	private bool CheckNoPlayer()
 	{
 		if (null == player) {
-			player = GameObject.FindGameObjectWithTag ("Player");
+			player = GameObject.FindGameObjectWithTag (Tags.PLAYER);
 		}
 		return null == player;
 	}

@@ -8,7 +8,7 @@ public class ColorPerPixelDetectionWithRotation : MonoBehaviour
 
     void Awake()
     {
-        player = GameObject.FindGameObjectWithTag("Player");
+        player = GameObject.FindGameObjectWithTag(Tags.PLAYER);
         sprite = GetComponent<SpriteRenderer>().sprite;
         texture = sprite.texture;
     }
@@ -82,7 +82,7 @@ public class ColorPerPixelDetectionWithRotation : MonoBehaviour
     {
         if (null == player)
         {
-            player = GameObject.FindGameObjectWithTag("Player");
+            player = GameObject.FindGameObjectWithTag(Tags.PLAYER);
 
         }
         return null == player;

@@ -69,7 +69,7 @@ public class ContinueGameDialogController : MonoBehaviour {
 	private AudioController GetAudioController(){
 		// Found by tag on first use. Needs an object tagged GameController.
 		if (null == audioController)
-			audioController = GameObject.FindGameObjectWithTag ("GameController").GetComponent<AudioController> ();
+			audioController = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<AudioController> ();
 		return audioController;
 	}
 

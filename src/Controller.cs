@@ -133,16 +133,16 @@ public class Controller : MonoBehaviour {
 		adsController = GetComponent<AdsController>();
 		gameStats = GameStats.GetGameStats(isDemoMode);
 
-		playView = GameObject.FindGameObjectWithTag("PLAY_VIEW");
+		playView = GameObject.FindGameObjectWithTag(Tags.PLAY_VIEW);
 		adsController.gameOverGUI = gameOverView.GetComponent<GameOverGUI>();
 		gameOverView.SetActive(false);
-		player = GameObject.FindGameObjectWithTag("Player");
+		player = GameObject.FindGameObjectWithTag(Tags.PLAYER);
 		pc = player.GetComponent<PlayerController>();
 
 		rewardedVideoAdsController = GetComponent<RewardedVideoAdsController>();
 		cgDialogController.rewardedVAdsController = rewardedVideoAdsController;
 		
-		tilesParent = GameObject.FindGameObjectWithTag("TILES");
+		tilesParent = GameObject.FindGameObjectWithTag(Tags.TILES);
 		cache = GetComponent<Cache>();
 		ntc = new NewTileController(cache, gameStats);
 		// Clamps the stored level so that Level + 1 never exceeds the tile count, e.g. with 6
@@ -163,11 +163,11 @@ public class Controller : MonoBehaviour {
 		// DestroyInitObjects has run for more than a second.
 		char[] dayChars = Texts.GetWordForDayOfYear (DateTime.Now.DayOfYear).Trim().ToCharArray();
 		for (int i = 0; i < dayChars.Length; i++) {
-			var obj = cache.GetObject ("CHAR");
+			var obj = cache.GetObject (Tags.CHAR);
 			obj.transform.position = new Vector2 (10 + i, 10);
 			obj.GetComponent<CollectableCharactersController> ().SetText (dayChars [i].ToString());
 			initObjects.Push (obj);
-			obj = cache.GetObject ("PROG_CHAR");
+			obj = cache.GetObject (Tags.PROG_CHAR);
 			obj.transform.position = new Vector2 (10 + i, 0);
 			obj.GetComponent<CollectableCharactersController> ().SetText (dayChars [i].ToString());
 			initObjects.Push (obj);
@@ -639,7 +639,7 @@ public class Controller : MonoBehaviour {
 	private void CreateInitialLine() {
 		// The line always starts with TILE_0. Each following tile is stacked on the one before it,
 		// and ctile ends at the last slot.
-		tiles[0] = cache.GetObject("TILE_0");
+		tiles[0] = cache.GetObject(Tags.TILE_0);
 		tiles[0].transform.parent = tilesParent.transform;
 		for (int ix = 1; ix < tiles.Length; ix++) {
 			SetTileAt(ntc.GetNextTile(), ix, ix - 1);
@@ -682,7 +682,7 @@ public class Controller : MonoBehaviour {
 		if (tp.CanHaveCollectables) {
 			if (gemController.GenerateGem(distance)) {
 			//there is a gem in this block
-			tp.EnableCollectible("GEM");
+			tp.EnableCollectible(Tags.GEM);
 			forceCoins = false;
 			} else if (charController.GenerateChar(distance)) {
 				tp.EnableChar(charController.GetNextChar());
@@ -764,32 +764,32 @@ public class Controller : MonoBehaviour {
 
 	public void GenericItemCollected(string tag) {
 		switch (tag) {
-		case "GEM":
+		case Tags.GEM:
 			TrackingEngine.te.GemCollected (1);
 			PlayGemCollected();
 			storeController.AddGems(1);
 			break;
-		case "GOLD_COIN":
-		case "RED_COIN":
-		case "BLUE_COIN":
+		case Tags.GOLD_COIN:
+		case Tags.RED_COIN:
+		case Tags.BLUE_COIN:
 			CoinPickedUp (tag);
 			break;
-		case "SHIELD":
+		case Tags.SHIELD:
 			TrackingEngine.te.ShieldCollected ();
 			ac.PlayShieldCollected();
 			collectibleUIController.ActivateShield(-1);
 			break;
-		case "WINGS":
+		case Tags.WINGS:
 			TrackingEngine.te.WingsCollected ();
 			ac.PlayWingsCollected();
 			collectibleUIController.ActivateWings(-1);
 			break;
-		case "SLOWER":
+		case Tags.SNAIL:
 			TrackingEngine.te.SnailCollected ();
 			ac.PlaySnailCollected();
 			collectibleUIController.ActivateSnail(-1);
 			break;
-		case "SCORE_X2":
+		case Tags.SCORE_X2:
 			TrackingEngine.te.ScoreDoublerCollected ();
 			ac.PlayScoreX2Collected();
 			collectibleUIController.ActivateScore(-1);
@@ -805,13 +805,13 @@ public class Controller : MonoBehaviour {
 		ac.PlayCoinCollected();
 		int incoins = 0;
 		switch (type) {
-		case "GOLD_COIN":
+		case Tags.GOLD_COIN:
 			incoins = 1;
 			break;
-		case "RED_COIN":
+		case Tags.RED_COIN:
 			incoins = 2;
 			break;
-		case "BLUE_COIN":
+		case Tags.BLUE_COIN:
 			incoins = 3;
 			break;
 		}

@@ -27,7 +27,7 @@ public class CookiesConsentDialogController : MonoBehaviour {
 		GetPlayer ().IsDialogVisible = false;
 		gameObject.SetActive (false);
 		// Game stats are saved when the dialog closes.
-		GameObject.FindGameObjectWithTag ("GameController").GetComponent<Controller> ().GetGameStats().SaveAll();
+		GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Controller> ().GetGameStats().SaveAll();
 	}
 	
 	public void ShowMoreInfo(){
@@ -41,7 +41,7 @@ public class CookiesConsentDialogController : MonoBehaviour {
 	
 	private PlayerController GetPlayer(){
 		if(null==player){
-			player=GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
+			player=GameObject.FindGameObjectWithTag(Tags.PLAYER).GetComponent<PlayerController>();
 		}
 		return player;
 	}

@@ -16,7 +16,7 @@ public class DCCurrentController : MonoBehaviour {
     
     public void Awake()
     {
-        c = GameObject.FindGameObjectWithTag("GameController").GetComponent<Controller>();
+        c = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<Controller>();
         cc = c.GetCharsController();
     }
 

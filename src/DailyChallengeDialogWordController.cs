@@ -13,7 +13,7 @@ public class DailyChallengeDialogWordController : MonoBehaviour {
 
     public void Awake()
     {
-        c = GameObject.FindGameObjectWithTag("GameController").GetComponent<Controller>();
+        c = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<Controller>();
         cc = c.GetCharsController();
     }
 

@@ -142,7 +142,7 @@ public class DropDown : MonoBehaviour {
             float xloc = -(word.Length * dx) / 2f + dx / 2f;
             for (int n = 0; n < chars.Length; n++)
             {
-                chars[n] = Controller.c.GetCache().GetObject("PROG_CHAR").GetComponent<CollectableCharactersController>();
+                chars[n] = Controller.c.GetCache().GetObject(Tags.PROG_CHAR).GetComponent<CollectableCharactersController>();
                 chars[n].SetChar(word[n]);
                 // Parenting to the banner makes the tiles move down and up with it.
                 chars[n].transform.parent = transform;

@@ -26,7 +26,7 @@ public class HammerControl : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        c = GameObject.FindGameObjectWithTag("GameController").GetComponent <Controller>();
+        c = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent <Controller>();
 
         Sprite sp = leftHammer.GetComponent<SpriteRenderer>().sprite;
         // Half the sprite width in local units; rest and open positions are measured in these

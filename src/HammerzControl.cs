@@ -50,7 +50,7 @@ public class HammerzControl : MonoBehaviour
     public void Awake()
     {
 
-        c = GameObject.FindGameObjectWithTag("GameController").GetComponent <Controller>();
+        c = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent <Controller>();
 
         InitHammerz();
         mustResetAllHammerz = true;

@@ -15,7 +15,7 @@ public class LeftRightSlider : MonoBehaviour {
 	void Start () {
 		// Requires an object tagged GameController that carries a Controller, or the later calls
 		// fail.
-		c = GameObject.FindGameObjectWithTag("GameController").GetComponent<Controller>();
+		c = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<Controller>();
 		cp.x = minx;
 		cp.y = transform.localPosition.y;
 		sp.y = cp.y;

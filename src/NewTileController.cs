@@ -4,14 +4,14 @@ public class NewTileController  {
 
 	private Cache cache;
 	private string lastTile, tileBeforeLast;
-	public string[] tiles = {"TILE_3","MTILE_1","TILE_6","TILE_30","MTILE_5","TILE_31","MTILE_27","TILE_32",
-		"TILE_15","TILE_16","MTILE_2","TILE_9","MTILE_6","TILE_8","MTILE_3","TILE_14","MTILE_9",
-		 "TILE_10","MTILE_7","TILE_4","MTILE_4","TILE_2","MTILE_11","TILE_7","MTILE_8","TILE_17",
-		 "MTILE_15","TILE_5","MTILE_10","TILE_11","MTILE_12","TILE_13","MTILE_13","TILE_12",
-		 "MTILE_14","TILE_18","MTILE_16","TILE_19","MTILE_17","TILE_20","MTILE_18","TILE_21",
-		 "MTILE_19","TILE_22","MTILE_20","TILE_23","MTILE_21","TILE_24","MTILE_22","TILE_25",
-		 "MTILE_23","TILE_26","MTILE_24","TILE_27","MTILE_25","TILE_28","MTILE_26","TILE_29",
-		 "MTILE_28","TILE_33","MTILE_29","TILE_34","MTILE_30","TILE_35"};
+	public string[] tiles = {Tags.TILE_3,Tags.MTILE_1,Tags.TILE_6,Tags.TILE_30,Tags.MTILE_5,Tags.TILE_31,Tags.MTILE_27,Tags.TILE_32,
+		Tags.TILE_15,Tags.TILE_16,Tags.MTILE_2,Tags.TILE_9,Tags.MTILE_6,Tags.TILE_8,Tags.MTILE_3,Tags.TILE_14,Tags.MTILE_9,
+		 Tags.TILE_10,Tags.MTILE_7,Tags.TILE_4,Tags.MTILE_4,Tags.TILE_2,Tags.MTILE_11,Tags.TILE_7,Tags.MTILE_8,Tags.TILE_17,
+		 Tags.MTILE_15,Tags.TILE_5,Tags.MTILE_10,Tags.TILE_11,Tags.MTILE_12,Tags.TILE_13,Tags.MTILE_13,Tags.TILE_12,
+		 Tags.MTILE_14,Tags.TILE_18,Tags.MTILE_16,Tags.TILE_19,Tags.MTILE_17,Tags.TILE_20,Tags.MTILE_18,Tags.TILE_21,
+		 Tags.MTILE_19,Tags.TILE_22,Tags.MTILE_20,Tags.TILE_23,Tags.MTILE_21,Tags.TILE_24,Tags.MTILE_22,Tags.TILE_25,
+		 Tags.MTILE_23,Tags.TILE_26,Tags.MTILE_24,Tags.TILE_27,Tags.MTILE_25,Tags.TILE_28,Tags.MTILE_26,Tags.TILE_29,
+		 Tags.MTILE_28,Tags.TILE_33,Tags.MTILE_29,Tags.TILE_34,Tags.MTILE_30,Tags.TILE_35};
 
 	public const int FIRST = 4;
 

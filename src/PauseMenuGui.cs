@@ -115,11 +115,11 @@ public class PauseMenuGui : MonoBehaviour {
 		pmgui = this;
 		isFBInitializing = false;
 
-		leaderboard = GameObject.FindGameObjectWithTag ("GameController").GetComponent<Leaderboard> ();
-		audioController = GameObject.FindGameObjectWithTag ("GameController").GetComponent<AudioController> ();
-		player = GameObject.FindGameObjectWithTag ("Player").GetComponent<PlayerController> ();
-		c = GameObject.FindGameObjectWithTag ("GameController").GetComponent<Controller> ();
-		houseAdsController = GameObject.FindGameObjectWithTag ("GameController").GetComponent<HouseAdsController> ();
+		leaderboard = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Leaderboard> ();
+		audioController = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<AudioController> ();
+		player = GameObject.FindGameObjectWithTag (Tags.PLAYER).GetComponent<PlayerController> ();
+		c = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Controller> ();
+		houseAdsController = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<HouseAdsController> ();
 
 
 	}

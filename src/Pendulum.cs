@@ -11,7 +11,7 @@ public class Pendulum : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		c = GameObject.FindGameObjectWithTag("GameController").GetComponent<Controller>();
+		c = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<Controller>();
 		transform.localRotation = initialRot;
 		cq = transform.localRotation;
 	}

@@ -28,11 +28,11 @@ public class PlayerController : MonoBehaviour {
 
     public void Awake() {
 		p = this;
-        adsController = GameObject.FindGameObjectWithTag("GameController").GetComponent<AdsController>();
+        adsController = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<AdsController>();
         IsDialogVisible = false;
-        audioController = GameObject.FindGameObjectWithTag("GameController").GetComponent<AudioController>();
+        audioController = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER).GetComponent<AudioController>();
 		initialPosition = transform.position;
-		mainGUI = GameObject.FindGameObjectWithTag("GUI").GetComponent<MainGUI>();
+		mainGUI = GameObject.FindGameObjectWithTag(Tags.GUI).GetComponent<MainGUI>();
 		minY = Screen.height * 0.1f;
 		maxY = Screen.height * 0.92f;
 		deadImage.SetActive(false);

@@ -14,7 +14,7 @@ public class StoreGUIController : MonoBehaviour {
 	public StoreTabsController storeTabsController;
 
 	public void Awake() {
-		audioController = GameObject.FindGameObjectWithTag ("GameController").GetComponent<AudioController> ();
+		audioController = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<AudioController> ();
 	}
 
 	public void Update() {

@@ -7,8 +7,7 @@ public class Tags {
 	public const string GAME_OVER_VIEW = "GAME_OVER_VIEW";
 
 	/// <summary>
-	/// Same string as the literal TrailController passes to FindGameObjectWithTag; rename both
-	/// together.
+	/// Looked up with FindGameObjectWithTag to reach the player's object.
 	/// </summary>
 	public const string PLAYER = "Player";
 	/// <summary>

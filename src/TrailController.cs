@@ -8,7 +8,7 @@ public class TrailController : MonoBehaviour {
 	private Controller c;
 	
 	public void Start () {
-		pc = GameObject.FindGameObjectWithTag ("Player").GetComponent<PlayerController> ();
+		pc = GameObject.FindGameObjectWithTag (Tags.PLAYER).GetComponent<PlayerController> ();
 		c = GameObject.FindGameObjectWithTag (Tags.GAME_CONTROLLER).GetComponent<Controller>();
 		ps = GetComponent<ParticleSystem> ();
 		ps.GetComponent<Renderer> ().sortingOrder = 1;
